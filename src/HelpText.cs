@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HelpText
+{
+	public GameMode gameMode;
+	public string text;
+}
