@@ -179,10 +179,11 @@ public class EnemyEmmiter : MonoBehaviour {
 	void Pause()
 	{
 		emmitingIsPaused = true;
-		// The last Survival wave ends spawning for good instead of scheduling UnPause.
+		// The last Survival wave ends spawning for good and ends the level instead of scheduling UnPause.
 		if (Game.gameMode == GameMode.Survival && curentWave == totalwaves)
 		{
 			StopCreatingEnemies();
+			EndLevel();
 			return;
 		}
 		Invoke("UnPause", pause);

@@ -16,7 +16,7 @@ private void OnApplicationPause( bool isonpause)
 {
 if (Application.platform == RuntimePlatform.Android)
 		{
-			if(pause)
+			if(isonpause)
 				AndroidFlurryController.EndSession();
 			else
 				AndroidFlurryController.StartSession();

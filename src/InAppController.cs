@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Runtime.InteropServices;
+using CallBack = MainMenu.CallBack;
 
 
 public class InAppController : MonoBehaviour {

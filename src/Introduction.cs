@@ -245,7 +245,6 @@ public class Introduction : MonoBehaviour {
 	void OnDisable()
 	{
 		EventManager.RemoveListener("GameOver", OnEndLevel);
-		// This removes HideInfo, but Start registered OnPause for "Pause".
-		EventManager.RemoveListener("Pause", HideInfo);
+		EventManager.RemoveListener("Pause", OnPause);
 	}
 }

@@ -74,8 +74,8 @@ public class MainMenu : MonoBehaviour {
 		EncryptedPlayerPrefs.SetInt ("unlockLevels", 0);
 		EncryptedPlayerPrefs.SetInt ("Dogs", 0);
 		EncryptedPlayerPrefs.SetInt ("Snipers", 0);
-		EncryptedPlayerPrefs.SetInt ("fbPosted", 0);
-		EncryptedPlayerPrefs.SetInt ("tweetPosted", 0);
+		EncryptedPlayerPrefs.SetInt ("fbPostedDate", 0);
+		EncryptedPlayerPrefs.SetInt ("tweetPostedDate", 0);
 		EncryptedPlayerPrefs.SetInt ("ExtraUsed", 0);
 		
 		// Every texture under Resources/Suits has its name used as a key, which marks that suit as

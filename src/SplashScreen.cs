@@ -30,7 +30,7 @@ public class SplashScreen : MonoBehaviour
 		Darkness.instance.FadeIn(null);
 		
 		// Half of showtime goes to each logo.
-		Invoke("End", showtime*0.5f);
+		Invoke("Next", showtime*0.5f);
 	}
 
 	/// <summary>

@@ -157,13 +157,13 @@ class StatisticScreen : BaseGUI
 			switch (Game.gameMode)
 			{
 			case GameMode.Survival:
-				card.texture = spades;
+				card.texture = hearts;
 				break;
 			case GameMode.Robbery:
 				card.texture = clubs;
 				break;
 			case GameMode.Attack:
-				card.texture = hearts;
+				card.texture = spades;
 				break;
 			case GameMode.Defend:
 				card.texture = diamonds;

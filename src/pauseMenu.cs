@@ -197,10 +197,4 @@ public sealed class PauseMenu : MonoBehaviour
 	{
 		EventManager.RemoveListener("Pause", Pause);
 	}
-
-	public class MyRect
-	{
-		public Rect rect;
-		public bool isZooming;
-	}
 }

@@ -1,0 +1,9 @@
+public enum GameMode
+{
+	Robbery,
+	Defend,
+	Attack,
+	Survival,
+	Endless,
+	Walk
+}

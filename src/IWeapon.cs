@@ -1,0 +1,5 @@
+public interface IWeapon
+{
+	string weaponID { get; }
+	int price { get; }
+}

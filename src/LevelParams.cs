@@ -1,0 +1,6 @@
+public class LevelParams
+{
+	public int seconds;
+	public int bags;
+	public int waves;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MyRect
+{
+	public Rect rect;
+	public bool isZooming;
+}

@@ -1,0 +1,4 @@
+public class WeaponParams
+{
+	public bool isBought;
+}
