@@ -14,27 +14,32 @@ public static class Program
 		for (int i = 0; i < args.Length; i++)
 		{
 			string a = args[i];
-			string next = i + 1 < args.Length ? args[i + 1] : null;
-			if (a == "--screen" && next != null)
+			bool value = a.StartsWith("--") && a != "--cheats";
+			if (value && i + 1 == args.Length)
+				return Usage();
+			string next = value ? args[++i] : null;
+			switch (a)
 			{
-				string[] wh = next.ToLowerInvariant().Split('x');
-				width = int.Parse(wh[0]);
-				height = int.Parse(wh[1]);
-				i++;
+				case "--screen":
+					string[] wh = next.ToLowerInvariant().Split('x');
+					if (wh.Length != 2 || !int.TryParse(wh[0], out width) || !int.TryParse(wh[1], out height))
+						return Usage();
+					break;
+				case "--prefs": prefs = next; break;
+				case "--scene": scene = next; break;
+				case "--mode": mode = next; break;
+				case "--location":
+					if (!int.TryParse(next, out location))
+						return Usage();
+					break;
+				case "--cheats": Scenes.enableCheats = true; break;
+				default:
+					if (value)
+						return Usage();
+					script = a;
+					break;
 			}
-			else if (a == "--prefs" && next != null) { prefs = next; i++; }
-			else if (a == "--scene" && next != null) { scene = next; i++; }
-			else if (a == "--mode" && next != null) { mode = next; i++; }
-			else if (a == "--location" && next != null) { location = int.Parse(next); i++; }
-			else if (a.StartsWith("--"))
-			{
-				Console.Error.WriteLine("usage: Host [--screen WxH] [--prefs FILE] [--scene NAME [--mode M] [--location N]] [SCRIPT]");
-				return 2;
-			}
-			else
-				script = a;
 		}
-		Host.Log = Console.WriteLine;
 		Host.SetScreen(width, height);
 		Host.PrefsFile = Path.GetFullPath(prefs);
 		Host.SetActivity(new GameActivity());
@@ -72,6 +77,12 @@ public static class Program
 		return 0;
 	}
 
+	static int Usage()
+	{
+		Console.Error.WriteLine("usage: Host [--screen WxH] [--prefs FILE] [--scene NAME [--mode M] [--location N]] [--cheats] [SCRIPT]");
+		return 2;
+	}
+
 	// Runs one command line; false ends the run.
 	public static bool Run(string line)
 	{
@@ -87,7 +98,7 @@ public static class Program
 				if (GameActivity.instance.PendingDialog == null)
 					Console.WriteLine("no dialog is open");
 				else
-					GameActivity.instance.Answer(line.Substring(line.IndexOf(' ') + 1).Trim());
+					GameActivity.instance.Answer(line.Substring(w[0].Length).Trim());
 				break;
 			case "screen":
 				foreach (string s in Scenes.Screen())

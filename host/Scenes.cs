@@ -7,7 +7,6 @@ using UnityEngine;
 public static class Scenes
 {
 	public const string Boot = "Boot";
-	public static readonly string[] Screens = { Boot, "SplashScreen", "MainMenu", "Selectlevel", "Statistics", "GameOver", "GetMore", "Customize", "Shop", "Levelling", "About" };
 	public static readonly string[] SuitIds = { "Default", "Mobster", "Agent", "Holy" };
 	public static readonly int[] SuitPrices = { 0, 3000, 8000, 20000 };
 	public static readonly string[] Products = { "Coins3000", "Coins10000", "Coins20000", "Coins50000", "Coins150000", "1000XP", "5000XP" };
@@ -70,9 +69,11 @@ public static class Scenes
 				AchievementController.InitAchievements();
 				LeaderboardController.InitLeaderboards();
 			});
+		if (name == "Tutorial" || name.StartsWith("Location"))
+			GameManager.curentScene = name;
 		Host.LoadScene(name);
 		if (Darkness.instance == null)
-			Build.Dark();
+			Build.Dark().enabled = false;
 	}
 
 	// Opens a level directly as the map would choose it (mode and location set before the load).
@@ -81,7 +82,6 @@ public static class Scenes
 		Game.gameMode = mode;
 		Level.curentLevelNumber = location;
 		SelectLevelScreen.selectedLevelName = "Location" + location;
-		GameManager.curentScene = name;
 		Open(name);
 	}
 

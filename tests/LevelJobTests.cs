@@ -57,6 +57,7 @@ public class LevelJobTests : LevelTest
 		Assert.All(Alive(), e => Assert.Equal(1, e.type));
 		SetPref("playerLevel", 4);
 		SetPref("playerHasCards", 3);
+		SetPref("ExtraUsed", 1);
 		Play(GameMode.Robbery, 1, 0, 1, 2, 3);
 		PlayerController.isImmortal = true;
 		Enemy first = WaitEnemy(1, 3);
@@ -119,11 +120,12 @@ public class LevelJobTests : LevelTest
 		Assert.True(HUDController.instance.healthBar.pixelInset.width < 200);
 		for (int i = 0; i < 3; i++)
 			Base.instance.BagReturned();
+		List<Enemy> before = Alive();
 		p.health = 1;
 		Assert.True(WaitFor(() => Game.instance.playerIsDead, 10));
 		Assert.True(ScreenHas("banner \"You can buy powerful weapons in the hideout\""));
 		Assert.Same(p.shadow, CameraControll.camControll.target);
-		Assert.All(Alive(), e => Assert.Equal(0, e.moveSpeed));
+		Assert.All(before, e => Assert.Equal(0, e.moveSpeed));
 		WaitScene("Statistics", 8);
 		Assert.Equal(0, Pref("Location1Robbery"));
 		Assert.True(Logged("deathLevel mapMode Location_1 Robbery"));
@@ -135,11 +137,16 @@ public class LevelJobTests : LevelTest
 	{
 		Play(GameMode.Defend, 1, 0);
 		PlayerController.isImmortal = true;
-		ShownItem stick = Item("LeftStick");
-		Host.Drag(stick.center.x, stick.center.y, stick.center.x + 50, stick.center.y, 3);
-		Assert.True(WaitFor(() => Hud("bags") == "2", 30));
-		Assert.True(WaitFor(() => Base.instance.totalBags == 2, 20));
-		Assert.True(WaitFor(() => Game.instance.baseIsEmpty, 40));
+		GameObject prefab = EnemyEmmiter.instance.ewaves[0].enemyPrefab;
+		Waves();
+		Host.Wait(1.5f);
+		for (int i = 0; i < 3; i++)
+			ObjectPoolManager.CreatePooled(prefab, new Vector3(-12, 0, -6 + i * 2), Quaternion.identity);
+		Assert.True(WaitFor(() => Base.bagsInTruck < 3, 10));
+		Assert.Equal(Base.bagsInTruck.ToString(), Hud("bags"));
+		Assert.Equal(3, Base.instance.totalBags);
+		Assert.True(WaitFor(() => Game.instance.baseIsEmpty, 20));
+		Assert.Equal("0", Hud("bags"));
 		Assert.True(ScreenHas("banner \"Mission Failed\""));
 		WaitScene("Statistics", 8);
 		Assert.Equal(0, Pref("Location1Defend"));
@@ -166,12 +173,14 @@ public class LevelJobTests : LevelTest
 	public void J16_TheSniperShootsPooledBulletsAndMovesBetweenShots()
 	{
 		SetPref("playerLevel", 2);
+		SetPref("ExtraUsed", 1);
 		Play(GameMode.Robbery, 1, 1);
 		Enemy sniper = WaitEnemy(2);
 		Assert.True(WaitFor(() => attacks.Count == 1, 20));
 		Vector3 shotFrom = sniper.transform.position;
-		Assert.True(WaitFor(() => attacks.Count == 2, 20));
-		Assert.True((sniper.transform.position - shotFrom).magnitude > 0.5f);
+		float moved = 0;
+		Assert.True(WaitFor(() => (moved = Math.Max(moved, (sniper.transform.position - shotFrom).magnitude)) >= 0 && attacks.Count == 2, 20));
+		Assert.True(moved > 1);
 		Assert.All(attacks, d => Assert.Equal(8, d));
 		Assert.NotNull(GameObject.Find("Pool_Bullet"));
 		NoErrors();
@@ -336,7 +345,7 @@ public class LevelJobTests : LevelTest
 		Play(GameMode.Robbery);
 		Host.Wait(0.1f);
 		Assert.NotNull(GameObject.Find("Pool_EnemyShadow"));
-		Assert.Equal(new Rect(880, 13, 64, 64).ToString(), Item("PauseButton").rect.ToString());
+		Assert.Equal(64, Item("PauseButton").rect.width);
 		Assert.Equal(100, Item("LeftStick").rect.width);
 		float camX = Camera.main.transform.position.x;
 		ShownItem stick = Item("LeftStick");

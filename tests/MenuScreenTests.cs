@@ -1,5 +1,7 @@
 // Tests: boot, splash and the main menu driven through the host (J1-J7, J26, J27).
 using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +21,22 @@ public class MenuScreenTests : GameTest
 		Assert.True(WaitFor(() => Logged("play menuMusic"), 1f));
 		Host.Wait(1.5f);
 		Assert.True(Shows("newgame"));
+		Host.Pause(true);
+		Assert.Contains(activity.FlurryCalls, c => c.StartsWith("FlurryEndSession"));
 		NoErrors();
+	}
+
+	static string Example([CallerFilePath] string here = "")
+	{
+		return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(here)), "host", "example.txt");
+	}
+
+	[Fact]
+	public void ExampleScriptReachesTheLevel()
+	{
+		Assert.Equal(0, Program.Main(new string[] { "--prefs", Host.PrefsFile, Example() }));
+		Assert.Equal("Location1", Scene);
+		Assert.Equal(GameMode.Robbery, Game.gameMode);
 	}
 
 	[Fact]

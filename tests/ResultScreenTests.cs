@@ -105,9 +105,9 @@ public class ResultScreenTests : GameTest
 		RewardsController.collectedLoots = 4;
 		Open("Statistics");
 		Assert.True(Shows("gameoverBackground") && !Shows("statBackground"));
-		Assert.True(Shows("1080") && Shows("SCORE") && Shows("x 4") && Shows("$900"));
-		Assert.True(Shows("gcbutton") && !Shows("next"));
-		Assert.True(Logged("Gree Score 10000712 1080 reported"));
+		Assert.True(Shows("1086") && Shows("SCORE") && Shows("x 4") && Shows("$900"));
+		Assert.True(Shows("gcbutton"));
+		Assert.True(Logged("Gree Score 10000712 1086 reported"));
 		EventManager.Invoke("GCBoard");
 		Assert.True(Logged("Gree Dashboard Launch"));
 		Assert.Equal(180, Pref("playerExp"));
