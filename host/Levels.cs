@@ -155,7 +155,7 @@ public static class Levels
 		for (int i = 0; i < 8; i++)
 		{
 			double a = i * Math.PI / 4;
-			Build.Obj("MovePoint", new Vector3((float)Math.Cos(a) * 9, 0, (float)Math.Sin(a) * 6), null).tag = "MovePoint";
+			Build.Obj("MovePoint", new Vector3((float)Math.Cos(a) * 11, 0, (float)Math.Sin(a) * 8), null).tag = "MovePoint";
 		}
 		GameObject truck = Build.Obj("Truck", TruckPos, null);
 		Renderer carRenderer = Rend(truck, "truck");

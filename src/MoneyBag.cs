@@ -156,11 +156,10 @@ public class MoneyBag : MonoBehaviour
 		{
 			return;
 		}
-		// Fires on leaving a trigger on layer 17 while lying loose and not yet stolen; a bag from
-		// the player is ignored.
-		if(trigger.gameObject.layer == 17 && !this._isStolen && this.transform.parent == null)
+		// Fires on leaving a trigger on layer 17 while not yet stolen; a bag from the player is
+		// ignored.
+		if(trigger.gameObject.layer == 17 && !this._isStolen)
 		{
-			// Never true here, as the outer check already requires no parent.
 			if(this.transform.parent != null)
 			{
 				if(this.transform.parent.gameObject.layer == 12)

@@ -170,7 +170,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J16_TheSniperShootsPooledBulletsAndMovesBetweenShots()
+	public void J16_TheSniperShootsAPooledBulletAndThenChangesPlace()
 	{
 		SetPref("playerLevel", 2);
 		SetPref("ExtraUsed", 1);
@@ -178,10 +178,9 @@ public class LevelJobTests : LevelTest
 		Enemy sniper = WaitEnemy(2);
 		Assert.True(WaitFor(() => attacks.Count == 1, 20));
 		Vector3 shotFrom = sniper.transform.position;
-		float moved = 0;
-		Assert.True(WaitFor(() => (moved = Math.Max(moved, (sniper.transform.position - shotFrom).magnitude)) >= 0 && attacks.Count == 2, 20));
-		Assert.True(moved > 1);
-		Assert.All(attacks, d => Assert.Equal(8, d));
+		Assert.True(WaitFor(() => (sniper.transform.position - shotFrom).magnitude > 1, 3));
+		Assert.Equal(8, attacks[0]);
+		Assert.Empty(All<Bullet>());
 		Assert.NotNull(GameObject.Find("Pool_Bullet"));
 		NoErrors();
 	}

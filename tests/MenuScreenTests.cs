@@ -102,6 +102,7 @@ public class MenuScreenTests : GameTest
 		Returning(700);
 		SetPref("playerLevel", 3);
 		SetPref("Location1Robbery", 1);
+		SetPref("tweetPostedDate", 20261213);
 		Open("MainMenu");
 		TapOn("resetgame");
 		Assert.Contains("Reset Game", activity.PendingDialog);
@@ -114,6 +115,7 @@ public class MenuScreenTests : GameTest
 		Assert.Equal(1, Pref("playerLevel"));
 		Assert.Equal(0, Pref("Location1Robbery"));
 		Assert.Equal(0, Pref("Holy"));
+		Assert.Equal(0, Pref("tweetPostedDate"));
 		Assert.Equal("Default", EncryptedPlayerPrefs.GetString("Suit"));
 		Host.Frame();
 		Assert.True(Shows("newgame") && !Shows("resume"));

@@ -42,6 +42,18 @@ public class ResultScreenTests : GameTest
 		NoErrors();
 	}
 
+	[Theory]
+	[InlineData(GameMode.Attack, "spades")]
+	[InlineData(GameMode.Survival, "hearts")]
+	public void GainedCardIsTheOneTheMapShowsForTheMode(GameMode mode, string card)
+	{
+		AfterRobbery();
+		Game.gameMode = mode;
+		Open("Statistics");
+		Assert.True(Shows(card));
+		NoErrors();
+	}
+
 	[Fact]
 	public void TapSkipsFillingThenNextGoesToLevelling()
 	{

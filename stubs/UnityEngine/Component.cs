@@ -91,9 +91,14 @@ namespace UnityEngine
 
 		public bool enabled
 		{
-			get { return isEnabled; }
+			get
+			{
+				Check();
+				return isEnabled;
+			}
 			set
 			{
+				Check();
 				if (isEnabled == value)
 					return;
 				isEnabled = value;
@@ -101,6 +106,19 @@ namespace UnityEngine
 				if (mb != null && Alive(this) && mb.awoken && go.IsLive)
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
 			}
+		}
+
+		void Check()
+		{
+			if (destroyed)
+				throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message)
+		{
 		}
 	}
 }
