@@ -26,7 +26,7 @@ public static class Levels
 
 	static void BuildLevel(int n, bool tutorial)
 	{
-		Tutorial3 intro = tutorial ? Build.Add<Tutorial3>("Tutorial3") : null;
+		Tutorial3 tutor3 = tutorial ? Build.Add<Tutorial3>("Tutorial3") : null;
 
 		PlayerController player = MakePlayer(Build.Obj("Player", PlayerStart, null));
 		PlayerController holy = MakePlayer(Build.Prefab("Player_Holy"));
@@ -69,7 +69,7 @@ public static class Levels
 		for (int i = 0; i < bags; i++)
 		{
 			double a = i * Math.PI * 2 / bags;
-			MakeBag(Build.Child(baseGo, "MoneyBag", new Vector3((float)Math.Cos(a), 0, (float)Math.Sin(a))));
+			MakeBag(Build.Child(baseGo, "MoneyBag", new Vector3((float)Math.Cos(a), 0, (float)Math.Sin(a)))).AddComponent<AutoModeDestroyer>().mode = GameMode.Defend;
 		}
 		GameObject field = Build.Obj("Field", Vector3.zero, null);
 		field.layer = 17;
@@ -178,6 +178,7 @@ public static class Levels
 		power.minigun.enabled = false;
 		PreAllocater pre = Build.Add<PreAllocater>("PreAllocater");
 		pre.objects = new GameObject[] { bullet, point };
+		// The weapons hint is shown once, from player level 2 on (it saves ExtraUsed when it hides).
 		if (!tutorial && EncryptedPlayerPrefs.GetInt("ExtraUsed") == 0 && EncryptedPlayerPrefs.GetInt("playerLevel") >= 2)
 		{
 			HowToUseWeapons how = Build.Add<HowToUseWeapons>("HowToUseWeapons");
@@ -194,8 +195,8 @@ public static class Levels
 		Build.Obj("Smoke", BankPos, null).AddComponent<AutoDestroyer>().timer = 4;
 
 		if (tutorial)
-			MakeTutorial(intro, player, left, right, truck, carRenderer, tutor, cam, loot);
-		else
+			MakeTutorial(tutor3, player, left, right, truck, carRenderer, tutor, cam, loot);
+		else if (n == 1)
 			MakeCombatTutorial(player, loot);
 	}
 
@@ -238,7 +239,9 @@ public static class Levels
 		hud.bagsText = Build.GuiText("Bags", "0", new Vector3(0.33f, 0.97f, 1));
 		hud.waveText = Build.GuiText("Wave", "", new Vector3(0.65f, 0.97f, 1));
 		hud.clock = Build.GuiTex("Clock", new Vector3(0.78f, 0.94f, 1), 24, 24);
-		hud.clock.gameObject.AddComponent<PosFixer>().y = 768;
+		PosFixer fix = hud.clock.gameObject.AddComponent<PosFixer>();
+		fix.y = 768;
+		fix.offset = new Vector3(0, -0.02f, 0);
 		hud.timerText = Build.GuiText("Time", "0:00", new Vector3(0.81f, 0.97f, 1));
 		hud.pause = Build.GuiTex("PauseButton", new Vector3(0.95f, 0.93f, 1), 32, 32);
 		hud.primaryWeapon = Build.GuiTex("PrimaryWeapon", new Vector3(0.7f, 0.08f, 1), 48, 32);

@@ -101,6 +101,11 @@ public class EnemyEmmiter : MonoBehaviour {
 		EventManager.RemoveListener("GameStarted", StartIt);
 	}
 
+	void OnDestroy()
+	{
+		EventManager.RemoveListener("GameStarted", StartIt);
+	}
+
 	private IEnumerator EmmitEnemyWave(EnemyWave wave)
 	{
 	    float mnozhitel = isEndless ? 1.5f : 1;

@@ -125,6 +125,9 @@ public class LevelJobTests : LevelTest
 		Assert.True(WaitFor(() => Game.instance.playerIsDead, 10));
 		Assert.True(ScreenHas("banner \"You can buy powerful weapons in the hideout\""));
 		Assert.Same(p.shadow, CameraControll.camControll.target);
+		float height = CameraControll.camControll.height;
+		Host.Wait(0.5f);
+		Assert.True(CameraControll.camControll.height < height - 1);
 		Assert.All(before, e => Assert.Equal(0, e.moveSpeed));
 		WaitScene("Statistics", 8);
 		Assert.Equal(0, Pref("Location1Robbery"));
@@ -198,7 +201,9 @@ public class LevelJobTests : LevelTest
 		Host.Wait(0.3f);
 		Assert.NotSame(e.redMaterial, e.srenderer.sharedMaterial);
 		e.lootDropRate = 100;
+		Transform shadow = e.shadow;
 		Kill(e);
+		Assert.Null(shadow.parent);
 		Assert.Equal("30", Hud("score"));
 		Assert.Equal(1, RewardsController.totalKilledEnemies);
 		Assert.Equal(alive - 1, EnemiesManager.instance.HowMuchOfType(1));
@@ -264,7 +269,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J25_TwentyFiveKillsWithoutDamageUnlockTheAchievement()
+	public void J25_TwentyFiveKillsWithoutDamageAndTheHundredthDogUnlockAchievements()
 	{
 		Play(GameMode.Robbery, 1, 0);
 		GameObject prefab = EnemyEmmiter.instance.ewaves[0].enemyPrefab;
@@ -275,6 +280,15 @@ public class LevelJobTests : LevelTest
 		enemies.ForEach(Kill);
 		Assert.Equal(25, RewardsController.totalKilledEnemies);
 		Assert.True(Logged("Gree Achievement " + AchievementController.desperate + " 100% reported"));
+		Play(GameMode.Robbery, 1, 2);
+		GameObject dog = EnemyEmmiter.instance.ewaves[0].enemyPrefab;
+		Waves();
+		RewardsController.killedDogs = 99;
+		Host.Wait(1.5f);
+		Enemy d = ObjectPoolManager.CreatePooled(dog, new Vector3(40, 0, 40), Quaternion.identity).GetComponent<Enemy>();
+		Host.Frame();
+		Kill(d);
+		Assert.True(Logged("Gree Achievement " + AchievementController.wild + " 100% reported"));
 		NoErrors();
 	}
 
@@ -314,6 +328,9 @@ public class LevelJobTests : LevelTest
 		Assert.True(AchievmentsChecker.tutrialisdone);
 		Assert.Equal(1, Pref("uniqueProgressionCompleteTutorial"));
 		Assert.True(Logged("uniqueProgressionStartTutorial") && Logged("uniqueProgressionCompleteTutorial"));
+		PlayerController.isImmortal = true;
+		WaitScene("Statistics", 130);
+		Assert.True(WaitFor(() => Logged("Gree Achievement " + AchievementController.skillful + " 100% reported"), 4));
 		NoErrors();
 	}
 
@@ -361,6 +378,17 @@ public class LevelJobTests : LevelTest
 		Assert.True(GameObject.Find("Corpse").transform.position.y < corpse.y - 0.3f);
 		Assert.Null(GameObject.Find("Smoke"));
 		Assert.Null(GameObject.Find("Blood"));
+		Host.SetScreen(1024, 768);
+		try
+		{
+			Play(GameMode.Robbery);
+			Host.Wait(0.1f);
+			Assert.Equal(0.92f, HUDController.instance.clock.transform.position.y, 3);
+		}
+		finally
+		{
+			Host.SetScreen(960, 640);
+		}
 		NoErrors();
 	}
 

@@ -45,6 +45,25 @@ public class LevelRuleTests : LevelTest
 	}
 
 	[Fact]
+	public void ALevelLeftBeforeItsStartDoesNotStartWithTheNextLevel()
+	{
+		Scenes.Open("Tutorial");
+		Assert.True(WaitFor(() => ScreenHas("tap to continue..."), 10));
+		Host.Tap(480, 320);
+		Assert.True(WaitFor(() => ScreenHas("tap to continue...") && ScreenHas("I'll wait here"), 10));
+		Host.Tap(480, 320);
+		Assert.True(WaitFor(() => Shows("moveHint"), 5));
+		TapOn("PauseButton");
+		Host.Frames(3);
+		TapOn("quit");
+		WaitScene("Selectlevel", 5);
+		Play(GameMode.Robbery);
+		Host.Wait(2);
+		Assert.Equal(1, log.Count(l => l == "EE was started"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void GoingToTheBackgroundEndsTheFlurrySessionAndPauses()
 	{
 		Play(GameMode.Robbery);
