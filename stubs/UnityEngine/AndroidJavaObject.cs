@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal string className;
 
@@ -22,10 +22,6 @@ namespace UnityEngine
 				return (FieldType)(object)Host.activity;
 			Host.Log("AndroidJavaObject " + className + "." + fieldName + " is not available");
 			return default(FieldType);
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

@@ -71,11 +71,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string playing
-		{
-			get { return m_playing; }
-		}
-
 		public bool IsPlaying(string name)
 		{
 			return m_playing != null && m_playing == name;

@@ -30,7 +30,6 @@ namespace UnityEngine
 	{
 		float m_volume = 1f;
 		AudioClip m_clip;
-		bool m_loop;
 		bool m_playing;
 		float m_started;
 		float m_pausedAt = -1f;
@@ -47,17 +46,11 @@ namespace UnityEngine
 			set { m_clip = value; }
 		}
 
-		public bool loop
-		{
-			get { return m_loop; }
-			set { m_loop = value; }
-		}
-
 		public bool isPlaying
 		{
 			get
 			{
-				if (m_playing && !m_loop && (object)m_clip != null && Time.realtimeSinceStartup - m_started >= m_clip.length)
+				if (m_playing && (object)m_clip != null && Time.realtimeSinceStartup - m_started >= m_clip.length)
 				{
 					m_playing = false;
 				}

@@ -8,8 +8,6 @@ namespace UnityEngine
 		float m_fieldOfView = 60f;
 		bool m_orthographic;
 		float m_orthographicSize = 5f;
-		float m_nearClipPlane = 0.3f;
-		float m_farClipPlane = 1000f;
 
 		public static Camera main
 		{
@@ -45,18 +43,6 @@ namespace UnityEngine
 			set { m_orthographicSize = value; }
 		}
 
-		public float nearClipPlane
-		{
-			get { return m_nearClipPlane; }
-			set { m_nearClipPlane = value; }
-		}
-
-		public float farClipPlane
-		{
-			get { return m_farClipPlane; }
-			set { m_farClipPlane = value; }
-		}
-
 		public float aspect
 		{
 			get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; }
@@ -89,12 +75,11 @@ namespace UnityEngine
 			Quaternion rot = t.rotation;
 			if (m_orthographic)
 			{
-				Vector3 local = new Vector3(nx * m_orthographicSize * aspect, ny * m_orthographicSize, m_nearClipPlane);
-				return new Ray(t.position + rot * local, rot * Vector3.forward);
+				return new Ray(rot * Vector3.forward);
 			}
 			float hh = HalfHeightAt1;
 			Vector3 dir = new Vector3(nx * hh * aspect, ny * hh, 1f);
-			return new Ray(t.position + rot * (dir * m_nearClipPlane), rot * dir);
+			return new Ray(rot * dir);
 		}
 	}
 }

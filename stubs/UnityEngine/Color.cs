@@ -19,14 +19,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			a = 1f;
-		}
-
 		public static Color red
 		{
 			get { return new Color(1f, 0f, 0f, 1f); }

@@ -128,11 +128,6 @@ namespace UnityEngine
 			return lines;
 		}
 
-		public static IList<ShownItem> Shown()
-		{
-			return GUI.Shown();
-		}
-
 		public static void Reset()
 		{
 			Engine.Reset();

@@ -8,14 +8,12 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -63,7 +61,6 @@ namespace UnityEngine
 		static readonly List<Event> events = new List<Event>();
 		static bool mouseDown;
 		static bool mouseUp;
-		static bool mouseHeld;
 		static Vector3 mouse;
 		static int nextFinger;
 
@@ -80,11 +77,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button)
 		{
 			return button == 0 && mouseUp;
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && mouseHeld;
 		}
 
 		public static Vector3 mousePosition
@@ -160,7 +152,6 @@ namespace UnityEngine
 			events.Clear();
 			mouseDown = false;
 			mouseUp = false;
-			mouseHeld = false;
 			foreach (Gesture g in gestures)
 			{
 				int last = g.points.Length - 1;
@@ -178,8 +169,6 @@ namespace UnityEngine
 					mouseDown = true;
 				if (type == EventType.MouseUp)
 					mouseUp = true;
-				else
-					mouseHeld = true;
 				g.step++;
 			}
 			gestures.RemoveAll(g => g.step >= g.points.Length);
@@ -206,7 +195,6 @@ namespace UnityEngine
 			events.Clear();
 			mouseDown = false;
 			mouseUp = false;
-			mouseHeld = false;
 			mouse = Vector3.zero;
 		}
 	}

@@ -5,18 +5,6 @@ namespace UnityEngine
 {
 	public struct Mathf
 	{
-		public const float PI = (float)Math.PI;
-
-		public static float Sin(float f)
-		{
-			return (float)Math.Sin(f);
-		}
-
-		public static float Cos(float f)
-		{
-			return (float)Math.Cos(f);
-		}
-
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);

@@ -77,7 +77,6 @@ namespace UnityEngine
 				Vector3 n = (origin + d * t - center).normalized;
 				hitInfo.m_distance = t;
 				hitInfo.m_normal = n;
-				hitInfo.m_point = center + n * r;
 				hitInfo.m_collider = c;
 				found = true;
 			}

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (headless): Quaternion (Euler order Z, X, Y; angles in degrees).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -35,11 +34,6 @@ namespace UnityEngine
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
 		}
 
 		public Vector3 eulerAngles
@@ -212,11 +206,6 @@ namespace UnityEngine
 				(1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
 				(xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

@@ -5,15 +5,9 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		internal Vector3 m_point;
 		internal Vector3 m_normal;
 		internal float m_distance;
 		internal Collider m_collider;
-
-		public Vector3 point
-		{
-			get { return m_point; }
-		}
 
 		public Vector3 normal
 		{
@@ -23,11 +17,6 @@ namespace UnityEngine
 		public float distance
 		{
 			get { return m_distance; }
-		}
-
-		public Collider collider
-		{
-			get { return m_collider; }
 		}
 
 		public Transform transform

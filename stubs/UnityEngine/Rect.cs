@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (headless): Rect (x, y, width, height).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -74,16 +73,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height);
 		}
 	}
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
 
 	public static class ScreenRecord
 	{
-		public static IList<string> Lines()
-		{
-			return GUI.ScreenLines();
-		}
-
 		public static IList<ShownItem> Items()
 		{
 			return GUI.Shown();

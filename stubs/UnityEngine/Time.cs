@@ -36,11 +36,6 @@ namespace UnityEngine
 			get { return (float)realNow; }
 		}
 
-		internal static int frameCount
-		{
-			get { return frames; }
-		}
-
 		internal static void Advance()
 		{
 			now += (double)Step * scale;

@@ -121,11 +121,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.right; }
 		}
 
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
 		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale;

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (headless): Vector3 (left-handed, y up).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -122,21 +121,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d)
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator /(Vector3 a, float d)
-		{
-			return new Vector3(a.x / d, a.y / d, a.z / d);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
 	}
 }

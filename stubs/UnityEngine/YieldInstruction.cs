@@ -25,10 +25,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone
-		{
-			get { return true; }
-		}
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -5,21 +5,12 @@ namespace UnityEngine
 {
 	public enum iPhoneTouchPhase
 	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		Began = 0
 	}
 
 	public struct iPhoneTouch
 	{
 		internal Touch m_Touch;
-
-		public int fingerId
-		{
-			get { return m_Touch.fingerId; }
-		}
 
 		public Vector2 position
 		{
