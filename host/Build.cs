@@ -1,6 +1,7 @@
 // Host: builds the objects and placeholder assets that Unity would load from scene files (used by every scene builder).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Build
@@ -66,6 +67,20 @@ public static class Build
 	}
 
 	// A sound effect entry as SoundManger's inspector holds it.
+	// A SoundManger on go: its two sources, silent music and a silent clip in every SoundFX slot.
+	public static SoundManger Sound(GameObject go)
+	{
+		SoundManger sm = go.AddComponent<SoundManger>();
+		sm.musicSource = Audio(go);
+		sm.soundSource = Audio(go);
+		sm.music = Clip("music", 90f);
+		sm.menuMusic = Clip("menuMusic", 90f);
+		foreach (FieldInfo f in typeof(SoundManger).GetFields())
+			if (f.FieldType == typeof(SoundFX))
+				f.SetValue(sm, Fx(f.Name));
+		return sm;
+	}
+
 	public static SoundFX Fx(string name)
 	{
 		SoundFX fx = new SoundFX();

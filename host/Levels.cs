@@ -1,7 +1,6 @@
 // Host: the level scenes "Location1".."Location5" (one builder by location) and "Tutorial", and the level's lines of the `screen` command.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public static class Levels
@@ -215,15 +214,7 @@ public static class Levels
 
 	static Transform SoundPrefab()
 	{
-		SoundManger sm = Build.Prefab("SoundManager").AddComponent<SoundManger>();
-		sm.musicSource = Build.Audio(sm.gameObject);
-		sm.soundSource = Build.Audio(sm.gameObject);
-		sm.music = Build.Clip("music", 90f);
-		sm.menuMusic = Build.Clip("menuMusic", 90f);
-		foreach (FieldInfo f in typeof(SoundManger).GetFields())
-			if (f.FieldType == typeof(SoundFX))
-				f.SetValue(sm, Build.Fx(f.Name));
-		return sm.transform;
+		return Build.Sound(Build.Prefab("SoundManager")).transform;
 	}
 
 	// HUD insets are authored for 480x320; GuiRatioFixer scales them to the screen.

@@ -1,7 +1,6 @@
 // Host: the scene builders for the boot scene and every screen outside the levels (what Unity loads from scene files).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -87,14 +86,7 @@ public static class Scenes
 
 	static void BootObjects(bool keepRater)
 	{
-		SoundManger sm = Build.Add<SoundManger>("SoundManager");
-		sm.musicSource = Build.Audio(sm.gameObject);
-		sm.soundSource = Build.Audio(sm.gameObject);
-		sm.music = Build.Clip("music", 90f);
-		sm.menuMusic = Build.Clip("menuMusic", 90f);
-		foreach (FieldInfo f in typeof(SoundManger).GetFields())
-			if (f.FieldType == typeof(SoundFX))
-				f.SetValue(sm, Build.Fx(f.Name));
+		Build.Sound(Build.Obj("SoundManager"));
 		Rater r = Build.Add<Rater>("Rater");
 		if (keepRater)
 			UnityEngine.Object.DontDestroyOnLoad(r.gameObject);
