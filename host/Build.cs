@@ -66,7 +66,6 @@ public static class Build
 		return a;
 	}
 
-	// A sound effect entry as SoundManger's inspector holds it.
 	// A SoundManger on go: its two sources, silent music and a silent clip in every SoundFX slot.
 	public static SoundManger Sound(GameObject go)
 	{
@@ -81,6 +80,7 @@ public static class Build
 		return sm;
 	}
 
+	// A sound effect entry as SoundManger's inspector holds it.
 	public static SoundFX Fx(string name)
 	{
 		SoundFX fx = new SoundFX();

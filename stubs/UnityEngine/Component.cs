@@ -103,7 +103,7 @@ namespace UnityEngine
 					return;
 				isEnabled = value;
 				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && Alive(this) && mb.awoken && go.IsLive)
+				if (mb != null && mb.awoken && go.IsLive)
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}

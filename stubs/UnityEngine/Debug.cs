@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		public static void LogError(object message)
 		{
-			Host.Log("ERROR: " + (message == null ? "Null" : message.ToString()));
+			Engine.LogError(message == null ? "Null" : message.ToString());
 		}
 	}
 }

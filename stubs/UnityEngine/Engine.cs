@@ -76,12 +76,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in pendingStart.ToArray())
 			{
-				if (mb.destroyed)
-				{
-					pendingStart.Remove(mb);
-					continue;
-				}
-				if (mb.started || !mb.awoken || !Runs(mb))
+				if (!Runs(mb))
 					continue;
 				mb.started = true;
 				pendingStart.Remove(mb);
@@ -125,7 +120,7 @@ namespace UnityEngine
 		internal static void Wake(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null)
+			if (mb == null || mb.awoken)
 				return;
 			if (loading)
 			{
@@ -139,11 +134,7 @@ namespace UnityEngine
 		static void Awaken(MonoBehaviour mb)
 		{
 			mb.awoken = true;
-			if (!mb.startQueued)
-			{
-				mb.startQueued = true;
-				pendingStart.Add(mb);
-			}
+			pendingStart.Add(mb);
 			Call(mb, "Awake");
 			if (Runs(mb))
 				Call(mb, "OnEnable");
@@ -159,15 +150,7 @@ namespace UnityEngine
 				if (!go.IsLive)
 					return;
 				if (!mb.awoken)
-				{
-					if (loading)
-					{
-						if (!toWake.Contains(mb))
-							toWake.Add(mb);
-					}
-					else
-						Awaken(mb);
-				}
+					Wake(mb);
 				else if (mb.enabled)
 					Call(mb, "OnEnable");
 			}
@@ -265,7 +248,7 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			Host.errors.Add(e.ToString());
-			Host.Log("ERROR: " + e);
+			LogError(e.ToString());
 		}
 
 		internal static void LogError(string message)
@@ -282,32 +265,37 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.destroyed)
-					continue;
-				MethodInfo[] found = Candidates(mb.GetType(), method);
-				if (found.Length == 0)
-					continue;
-				received = true;
-				MethodInfo none = null;
-				MethodInfo one = null;
-				foreach (MethodInfo m in found)
-				{
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0)
-						none = m;
-					else if (arg == null ? !ps[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(ps[0].ParameterType) != null : ps[0].ParameterType.IsInstanceOfType(arg))
-						one = m;
-				}
-				if (arg != null && one != null)
-					Run(mb, one, new object[] { arg });
-				else if (none != null)
-					Run(mb, none, null);
-				else if (one != null)
-					Run(mb, one, new object[] { null });
-				else
-					LogError("Failed to call function " + method + " of class " + mb.GetType().Name + ": the argument does not fit");
+				if (mb != null && !mb.destroyed)
+					received |= SendTo(mb, method, arg);
 			}
 			return received;
+		}
+
+		// Calls the script's method of that name, with the argument if it takes one that fits; false if it has none.
+		static bool SendTo(MonoBehaviour mb, string method, object arg)
+		{
+			MethodInfo[] found = Candidates(mb.GetType(), method);
+			if (found.Length == 0)
+				return false;
+			MethodInfo none = null;
+			MethodInfo one = null;
+			foreach (MethodInfo m in found)
+			{
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 0)
+					none = m;
+				else if (arg == null ? !ps[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(ps[0].ParameterType) != null : ps[0].ParameterType.IsInstanceOfType(arg))
+					one = m;
+			}
+			if (arg != null && one != null)
+				Run(mb, one, new object[] { arg });
+			else if (none != null)
+				Run(mb, none, null);
+			else if (one != null)
+				Run(mb, one, new object[] { null });
+			else
+				LogError("Failed to call function " + method + " of class " + mb.GetType().Name + ": the argument does not fit");
+			return true;
 		}
 
 		// ---- coroutines ----
@@ -612,25 +600,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.destroyed && mb.go.IsLive)
-					Send1(mb, "OnApplicationPause", paused);
-		}
-
-		static void Send1(MonoBehaviour mb, string method, object arg)
-		{
-			foreach (MethodInfo m in Candidates(mb.GetType(), method))
-			{
-				ParameterInfo[] ps = m.GetParameters();
-				if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg))
-				{
-					Run(mb, m, new object[] { arg });
-					return;
-				}
-				if (ps.Length == 0)
-				{
-					Run(mb, m, null);
-					return;
-				}
-			}
+					SendTo(mb, "OnApplicationPause", paused);
 		}
 
 		internal static void Reset()

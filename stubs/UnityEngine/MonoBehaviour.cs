@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		[NoCopy] internal bool awoken;
 		[NoCopy] internal bool started;
-		[NoCopy] internal bool startQueued;
 
 		public MonoBehaviour()
 		{

@@ -106,8 +106,7 @@ namespace UnityEngine
 			{
 				if (parentTransform == null)
 					return localScl;
-				Vector3 p = parentTransform.lossyScale;
-				return new Vector3(p.x * localScl.x, p.y * localScl.y, p.z * localScl.z);
+				return Vector3.Scale(parentTransform.lossyScale, localScl);
 			}
 		}
 
@@ -123,8 +122,7 @@ namespace UnityEngine
 
 		internal Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 s = lossyScale;
-			return position + rotation * new Vector3(p.x * s.x, p.y * s.y, p.z * s.z);
+			return position + rotation * Vector3.Scale(p, lossyScale);
 		}
 
 		public void Translate(Vector3 translation)
