@@ -239,7 +239,7 @@ public static class Scenes
 		s.background = Build.GuiTex("Background", Build.Tex("getmoreBackground", 1024, 1024), Vector3.zero, new Rect(0, 0, 1024, 1024));
 		s.chel = Build.GuiTex("Chel", Build.Tex("chel", 512, 512), Vector3.zero, new Rect(0, 0, 512, 512));
 		s.xpfill = Build.GuiTex("XpFill", Build.Tex("xpfill", 64, 8), Vector3.zero, new Rect(0, 0, 64, 8));
-		s.moneyText = Text("Money", "", 0.75f, 0.9f);
+		s.moneyText = Text("Money", "", 0f, 0f);
 		s.smalretina = Build.Font("smalretina");
 		GameObject[] buttons = new GameObject[Products.Length];
 		for (int i = 0; i < Products.Length; i++)

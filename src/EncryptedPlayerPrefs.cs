@@ -49,11 +49,12 @@ public static class EncryptedPlayerPrefs
 	
 	public static bool HasKey(string key)
 	{
-		return PlayerPrefs.HasKey(key);
+		return PlayerPrefs.HasKey(key ?? string.Empty);
 	}
 	
 	private static string Read(string key, string type)
 	{
+		key = key ?? string.Empty;
 		if (!PlayerPrefs.HasKey(key) || !PlayerPrefs.HasKey(key + checkSuffix))
 			return null;
 		string value = PlayerPrefs.GetString(key);
@@ -64,6 +65,7 @@ public static class EncryptedPlayerPrefs
 	
 	private static void Write(string key, string type, string value)
 	{
+		key = key ?? string.Empty;
 		PlayerPrefs.SetString(key, value);
 		PlayerPrefs.SetString(key + checkSuffix, Hash(key, type, value));
 	}

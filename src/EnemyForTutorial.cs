@@ -10,6 +10,7 @@ public class EnemyForTutorial : EnemyOne
 		// The bag is assigned at start, so the tutorial enemy treats one as already chosen.
 		moneyBag = Base.instance.GetNearestBag(thisTransform.position);
 		// Freezing the tutorial enemy disables the component instead of zeroing its speeds.
+		EventManager.RemoveListener("FreezGame", Freez);
 		EventManager.AddListener("FreezGame", Freez);
 	}
 	protected override void LookForTarget()

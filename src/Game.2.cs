@@ -305,8 +305,7 @@ public partial class Game : MonoBehaviour {
 			isMissionComplited = true;
 			gainedCard = false;
 		}
-		
-		if(isMissionComplited)
+		else if(isMissionComplited)
 		{
 			gainedCard = 0 == EncryptedPlayerPrefs.GetInt(SelectLevelScreen.selectedLevelName+gameMode);
 		}

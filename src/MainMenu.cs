@@ -720,6 +720,7 @@ public class MainMenu : MonoBehaviour {
 		inaction = false;
 		// Snaps to the exact target, because SmoothStep at the last val <= 1 may stop short.
 		pos.y = toposY;
+		CalcRects();
 	}
 
 	/// <summary>

@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 		activity = new GameActivity();
 		Host.SetActivity(activity);
 		MainMenu.hudTouched = false;
+		SelectLevelScreen.selectedLevelName = null;
 		Scenes.enableCheats = false;
 		IABAndroid.testPaid = false;
 		foreach (Type t in typeof(IABAndroid).Assembly.GetTypes())

@@ -296,7 +296,9 @@ public class LevelJobTests : LevelTest
 	public void J28_TutorialTruckMessagesStickHintsThenBagSteps()
 	{
 		bool started = false;
-		Scenes.Open("Tutorial");
+		Open("MainMenu");
+		TapOn("newgame");
+		WaitScene("Tutorial", 5);
 		EventManager.AddListener("GameStarted", () => started = true);
 		Host.Wait(1.5f);
 		Assert.True(GameObject.Find("Truck").GetComponent<Animation>().IsPlaying("TruckEnter"));
@@ -331,6 +333,8 @@ public class LevelJobTests : LevelTest
 		PlayerController.isImmortal = true;
 		WaitScene("Statistics", 130);
 		Assert.True(WaitFor(() => Logged("Gree Achievement " + AchievementController.skillful + " 100% reported"), 4));
+		Assert.Equal(0, Pref("playerHasCards"));
+		Assert.False(ScreenHas("You got an ace!"));
 		NoErrors();
 	}
 
@@ -458,6 +462,9 @@ public class LevelJobTests : LevelTest
 		int stolen = 3 - Base.bagsInTruck;
 		Assert.InRange(stolen, 1, 2);
 		Host.Tap(480, 320);
+		Enemy robber = tutors().First(e => e.GetComponentInChildren<MoneyBag>() != null);
+		robber.transform.position = new Vector3(-10, 0, 0);
+		Assert.True(WaitFor(() => robber.isImmortal, 1), "the robber did not get out of the field");
 		Host.Wait(2.5f);
 		killAll();
 		Assert.True(WaitFor(() => GameObject.Find("Step2Text") != null, 5));

@@ -76,7 +76,7 @@ public class MenuScreenTests : GameTest
 		Assert.Equal(0.8f, SoundManger.instance.fxVolume, 3);
 		TapOn("backToMenu");
 		Host.Wait(1f);
-		Assert.InRange(Item("resume").rect.y, start.y - 5, start.y + 5);
+		Assert.Equal(start.y, Item("resume").rect.y);
 		NoErrors();
 	}
 

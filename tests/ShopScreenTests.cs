@@ -11,7 +11,8 @@ public class ShopScreenTests : GameTest
 	{
 		Returning(1200);
 		Open("GetMore");
-		Assert.True(Shows("1,200"));
+		Rect money = Item("1,200").rect;
+		Assert.True(Item("statusForm").rect.Contains(new Vector2(money.x, money.y)), "money drawn at " + money.x + " " + money.y);
 		TapOn("inappCoins3000");
 		Assert.True(Logged("purchaseFailedEvent: android.test.coins3000"));
 		Host.Frame();
