@@ -35,8 +35,9 @@ public class AchievementController : MonoBehaviour
 	}
 
 	public static void UnlockAchievement(string achievementId){
-		// An id that was not loaded gives null, and nothing is reported.
-		Achievement achi = (Achievement)achievements[achievementId];
+		// An id that was not loaded, or a table that is not loaded yet, gives null, and nothing is
+		// reported.
+		Achievement achi = achievements == null ? null : (Achievement)achievements[achievementId];
 		if (achi != null)
                 {
 					// 100 marks the achievement fully complete.

@@ -79,6 +79,7 @@ public class Enemy : GetDamage
 
 	private float _slowMoveSpeed;
 	private float _movespeed;
+	private bool isFreezed;
 	/// <summary>
 	/// These statics are shared by every enemy; each Update resets mspeed and rspeed before
 	/// ObstacleAvoidance scales them, so they only hold one enemy's values during its own frame.
@@ -142,6 +143,7 @@ public class Enemy : GetDamage
 	}
 	private void OnFreez(object isfreez)
 	{
+		isFreezed = (bool) isfreez;
 		if ((bool) isfreez)
 		{
 			// Speeds are zeroed rather than disabling the component, and the cached _movespeed is
@@ -185,6 +187,7 @@ public class Enemy : GetDamage
 		// Dead moves the corpse to layer 2.
 		gameObject.layer = 10;
 		isImmortal = false;
+		isFreezed = false;
 		isFighting = false;
 		lookToTarget = false;
 		thisCollider.isTrigger = false;
@@ -294,9 +297,9 @@ public class Enemy : GetDamage
 	public override void Damage(BulletParams param)
 	{
 		// The flash and slowdown happen even while the enemy is immortal; only the health loss is
-		// skipped.
+		// skipped. A frozen enemy keeps its zero speed.
 		srenderer.material = redMaterial;
-		moveSpeed = _movespeed * 0.75f;
+		if (!isFreezed) moveSpeed = _movespeed * 0.75f;
 		Invoke("ResetColor", 0.1f);
 		Invoke("ResetSpeed", 0.25f);
 		if(isImmortal) return;
@@ -317,6 +320,7 @@ public class Enemy : GetDamage
 	}
 	protected void ResetSpeed()
 	{
+		if (isFreezed) return;
 		moveSpeed = isCaringTheBag ? slowMoveSpeed : _movespeed;
 	}
 	protected virtual void PlayDieSound()

@@ -202,12 +202,12 @@ public class EnemyEmmiter : MonoBehaviour {
             curentWave += 1;
             if (isEndless)
             {
-                // Endless waves alternate between health and speed increases; the increments are
-                // additive, e.g. health goes 1, then 2.05.
+                // Endless waves alternate between health and speed increases; the factors multiply,
+                // e.g. health goes 1, then 1.05.
                 if (curentWave%2 == 0)
-                    e_increaseHealth += e_increaseHealthEachwave;
+                    e_increaseHealth *= e_increaseHealthEachwave;
                 else
-                    e_increaseSpeed += e_increaseSpeedEachwave;
+                    e_increaseSpeed *= e_increaseSpeedEachwave;
             }
             Voices.PlayRandom(Voices.instance.waveinc);
             HUDController.instance.SetWaveCount(curentWave, totalwaves);

@@ -108,7 +108,8 @@ public sealed class GameManager : MonoBehaviour {
 	public static void GameOver()
 	{
 	
-		Darkness.instance.enabled = true;
+		if((bool)Darkness.instance)
+			Darkness.instance.enabled = true;
 		Application.LoadLevel("GameOver");
 	}
 	

@@ -118,6 +118,7 @@ class GameOverScreen : MonoBehaviour {
 		
 		ShowText();
 		
+		if(darkness!=null)
 		Darkness.instance.DrawDarkness();
 	}
 	

@@ -50,11 +50,11 @@ public class LeaderboardController : MonoBehaviour {
 
 	public static void ReportLeaderboardScore(string leaderboardId, long longScore){  
 		Score score = new Score(leaderboardId, longScore);
-		// The callback logs the report even when success is false.
+		// The callback logs whether the report succeeded.
 		score.ReportScore(
 			(bool success) =>
 			{
-				print("Score " + longScore + " was reported to " + leaderboardId + " leaderboard.");
+				print("Score " + longScore + (success ? " was" : " was not") + " reported to " + leaderboardId + " leaderboard.");
 		});		
 	
 	}

@@ -174,6 +174,7 @@ public class MagicBall : MonoBehaviour
 
 			Color alpha = selected.guiTexture.color;
 			alpha.a = Mathf.Clamp((0.7f - scaleFloatAbs*4), scalestep, 1f);
+			selected.guiTexture.color = alpha;
 			
 			// The icon within 0.05 of centre becomes the selection; if none is, the previous one
 			// is kept.

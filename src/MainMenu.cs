@@ -619,6 +619,7 @@ public class MainMenu : MonoBehaviour {
 		// The growth is given for 960 px wide. At 1920 wide, 60 becomes 120 px.
 		length *= Screen.width / 960f;
 		hudTouched = true;
+		curentRect.isZooming = true;
 
 		Rect startRect = curentRect.rect;
 		float val = 0f;

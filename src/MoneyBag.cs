@@ -50,7 +50,7 @@ public class MoneyBag : MonoBehaviour
 		dir.y = 0;
 		this.bag.parent = null;
 		// Drops the bag to height 0 before animating it away along the ground.
-		this.bag.Translate(0, - this.bag.position.y, 0);
+		this.bag.Translate(0, - this.bag.position.y, 0, Space.World);
 		// Rotation is set to the normalized euler vector, not zero.
 		this.bag.eulerAngles = this.bag.eulerAngles.normalized;
 		this.isDroped = true;
@@ -67,7 +67,7 @@ public class MoneyBag : MonoBehaviour
 		this.bag.parent = null;
 		this.isInBase = true;
 		this.fromPlayer = false;
-		this.bag.Translate(0, - this.bag.position.y, 0);
+		this.bag.Translate(0, - this.bag.position.y, 0, Space.World);
 		this.bag.eulerAngles = this.bag.eulerAngles.normalized;
 		this.shadow.gameObject.active = true;
 		this.bagModel.animation.Play("Jump");
@@ -91,12 +91,13 @@ public class MoneyBag : MonoBehaviour
 		this.bag.parent = null;
 		this.isBusy = false;
 		this.isInBase = false;
+		// The bag's place and turn are kept before they are set, so both moves animate from there.
+		Vector3 from = this.bag.position;
+		Vector3 fromAngles = this.bag.eulerAngles;
 		this.bag.rotation = angle;
 		this.bag.position = to;
-		// Position is set first, so this move runs from and to the same point and only the
-		// rotation animates.
-		StartCoroutine(TransformTo(this, this.bag.position, to, 7));
-		StartCoroutine(RotateTo(this, this.bag.eulerAngles, angle.eulerAngles, 8));
+		StartCoroutine(TransformTo(this, from, to, 7));
+		StartCoroutine(RotateTo(this, fromAngles, angle.eulerAngles, 8));
 	}
 	
 	static IEnumerator TransformTo(MoneyBag mb, Transform from, Transform to, float speed = 2)

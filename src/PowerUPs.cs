@@ -20,6 +20,8 @@ public class PowerUPs : MonoBehaviour
 		{
 		case BonusType.minigun: 
 			minigun.enabled = true;
+			// A new bonus restarts the fade, so an older fade cannot hide the icon early.
+			StopAllCoroutines();
 			StartCoroutine(FadeOutIcon(minigun, 10));
 			break;
 		}

@@ -90,7 +90,7 @@ class Radar : MonoBehaviour
 			Vector3 second = coord;
 			// The icon is clamped inside the screen edges; the farther the target is beyond the
 			// edge, the more the icon shrinks, 0.001 per pixel of distance.
-			coord.x = Mathf.Clamp(coord.x - iconHalfSize, iconHalfSize, screenSizeSubHalf.x);
+			coord.x = Mathf.Clamp(coord.x, iconHalfSize, screenSizeSubHalf.x);
 			coord.y = Mathf.Clamp(coord.y, iconHalfSize, screenSizeSubHalf.y);
 			float size = Mathf.Clamp01(defsize - Vector3.Distance(coord, second) * 0.001f);
 			coord.z = 20;

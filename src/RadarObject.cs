@@ -34,10 +34,14 @@ public class RadarObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Disabling goes through the same path so the pooled icon is returned and not left on screen.
+	/// Disabling returns the pooled icon so it is not left on screen; enabled and active already
+	/// read false here, so only the icon is checked.
 	/// </summary>
 	public void OnDisable()
 	{
-		OnBecameVisible();
+		if (sprite != null)
+		{
+			Radar.instance.RemoveObject(this);
+		}
 	}
 }

@@ -128,10 +128,12 @@ public class SocialController : MonoBehaviour
 			if (!TwitterBinding.isLoggedIn())
 			{
 				Debug.Log("not logged in");
+				TwitterBinding.showLoginDialog();
 			}
 			else
 			{
 				Debug.Log("logged in");
+				OnTwitterLogged();
 			}
 		}
 	}
@@ -292,14 +294,14 @@ public class SocialController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On Android, reports whether the post worked; on error it only logs, so the screen mask stays
-	/// on.
+	/// On Android, reports whether the post worked; an error is shown and lifts the screen mask.
 	/// </summary>
 	private void OnFacebookPostedH(string error, object result)
 	{
 		if (error != null)
 		{
 			Debug.LogError("error facebook posting: " + error);
+			OnFacebookPostedFailed(error);
 		}
 		else
 		{

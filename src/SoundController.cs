@@ -88,10 +88,10 @@ public class SoundManger : MonoBehaviour {
   /// </summary>
   public void PlayMusic(AudioClip music)
   {
-    // Stops any running fade so two fades never fight over the volume.
-    StopAllCoroutines();
     if (music != null && musicName != music.name)
     {
+      // Stops any running fade so two fades never fight over the volume.
+      StopAllCoroutines();
       stoped = false;
 			musicName = music.name;
 			musicSource.clip = music;			

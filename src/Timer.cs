@@ -15,6 +15,7 @@ public class Timer : MonoBehaviour
 	private float sec;
 	
 	private float modeDuration = 180;
+	private bool started;
 	
 	void Awake ()
 	{
@@ -62,9 +63,10 @@ public class Timer : MonoBehaviour
 		{
 			StopTimer();
 		}
-		else
+		else if(started)
 		{
-			StartTimer();
+			// The clock goes on from the time it shows; before "GameStarted" it stays still.
+			InvokeRepeating(Game.gameMode == GameMode.Endless ? "CountUp" : "CountDown", 1, 1);
 		}
 	}
 	
@@ -78,6 +80,7 @@ public class Timer : MonoBehaviour
 		}
 		// Unsubscribed so a second "GameStarted" cannot start a second repeating invoke.
 		EventManager.RemoveListener("GameStarted", StartTimer);
+		started = true;
 		if(Game.gameMode == GameMode.Endless)
 		{
 			StartCountUp();
@@ -197,5 +200,6 @@ public class Timer : MonoBehaviour
 	void OnDestroy()
 	{
 		EventManager.RemoveListener("GameStarted", StartTimer);
+		EventManager.RemoveListener("FreezGame", OnFreeze);
 	}
 }

@@ -124,7 +124,8 @@ public class Tutorial : MonoBehaviour
 	void CloseTutor()
 	{	
 		// The object stays alive for showTitleTime seconds after the game starts, then removes
-		// itself.
+		// itself; a start that is still pending is dropped, so the game starts once.
+		CancelInvoke("CloseTutor");
 		Invoke("DestroyThis",showTitleTime);
 		EventManager.Invoke("GameStarted");
 		invoked = true;

@@ -389,7 +389,9 @@ public class Tutorial2 : MonoBehaviour
 	public void StartGame()
 	{
 		//if player pressed start button before tutorial completed
-		//start game and kill tutorial object
+		//give back what the steps froze or granted, start game and kill tutorial object
+		playerWeapon.isInfinityAmmo = false;
+		EventManager.Invoke("FreezGame", false);
 		EventManager.Invoke("GameStarted");
 		Destroy(gameObject);
 	}

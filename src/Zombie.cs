@@ -59,8 +59,8 @@ public class Zombie : EnemyOne
 	
 	private static void PlayRandomSound(AudioClip[] clips)
 	{
-		// Scales a random 0..1 value by the clip count to pick an index.
-		int numCnt = (int) Mathf.Floor(UnityEngine.Random.value * clips.Length);
+		// Picks an index below the clip count; the int Range leaves out its max.
+		int numCnt = UnityEngine.Random.Range(0, clips.Length);
 
 		Enemy.soundManager.PlayFX(clips[numCnt], 0.85f);
 	}

@@ -96,7 +96,7 @@ public class LevelJobTests : LevelTest
 	[Fact]
 	public void J12_EndlessWavesCountOnWithAClockCountingUp()
 	{
-		Play(GameMode.Endless);
+		Play(GameMode.Endless, 1, 0);
 		EnemyEmmiter.instance.pauseInterval = 2;
 		EnemyEmmiter.instance.pause = 1;
 		Host.Frame();
@@ -105,6 +105,8 @@ public class LevelJobTests : LevelTest
 		Assert.True(WaitFor(() => Hud("wave") == "2", 5));
 		Assert.True(ScreenHas("banner \"Wave 2\""));
 		Assert.Equal("0:03", Hud("time"));
+		Assert.True(WaitFor(() => Alive().Any(e => e.maxHealth > e.defaultHealth), 5));
+		Assert.All(Alive(), e => Assert.True(e.maxHealth <= e.defaultHealth * 1.05f, e.maxHealth + " of " + e.defaultHealth));
 		NoErrors();
 	}
 
@@ -200,6 +202,11 @@ public class LevelJobTests : LevelTest
 		Assert.Equal(e.defaultSpeed * 0.75f, e.moveSpeed, 3);
 		Host.Wait(0.3f);
 		Assert.NotSame(e.redMaterial, e.srenderer.sharedMaterial);
+		EventManager.Invoke("FreezGame", true);
+		e.Damage(new BulletParams { damage = 1, from = e.transform.forward });
+		Host.Wait(0.3f);
+		Assert.Equal(0, e.moveSpeed);
+		EventManager.Invoke("FreezGame", false);
 		e.lootDropRate = 100;
 		Transform shadow = e.shadow;
 		Kill(e);
@@ -295,11 +302,11 @@ public class LevelJobTests : LevelTest
 	[Fact]
 	public void J28_TutorialTruckMessagesStickHintsThenBagSteps()
 	{
-		bool started = false;
+		int starts = 0;
 		Open("MainMenu");
 		TapOn("newgame");
 		WaitScene("Tutorial", 5);
-		EventManager.AddListener("GameStarted", () => started = true);
+		EventManager.AddListener("GameStarted", () => starts++);
 		Host.Wait(1.5f);
 		Assert.True(GameObject.Find("Truck").GetComponent<Animation>().IsPlaying("TruckEnter"));
 		Assert.Equal(GameMode.Robbery, Game.gameMode);
@@ -309,14 +316,16 @@ public class LevelJobTests : LevelTest
 		Assert.True(WaitFor(() => ScreenHas("tap to continue...") && ScreenHas("I'll wait here"), 10));
 		Host.Tap(480, 320);
 		Assert.True(WaitFor(() => Shows("moveHint") && Shows("attackHint"), 5));
-		Assert.False(started);
+		Host.Wait(7);
+		Assert.Equal(0, starts);
 		foreach (string name in new[] { "LeftStick", "RightStick" })
 		{
 			ShownItem stick = Item(name);
 			Host.Drag(stick.center.x, stick.center.y, stick.center.x + 20, stick.center.y, 0.3f);
 		}
-		Assert.True(WaitFor(() => started, 2));
+		Assert.True(WaitFor(() => starts == 1, 2));
 		Assert.True(WaitFor(() => !Shows("moveHint") && !Shows("attackHint"), 5));
+		Assert.Equal(1, starts);
 		Assert.Null(GameObject.Find("Robber"));
 		Base.instance.BagReturned();
 		EventManager.Invoke("BagReturned");
@@ -427,10 +436,13 @@ public class LevelJobTests : LevelTest
 		Host.Wait(5.5f);
 		Assert.True(Game.gameFreezed);
 		Assert.True(Shows("UseWeaponHint") && Shows("SelectWeaponHint"));
+		string frozenAt = Hud("time");
 		Host.Wait(4);
 		Assert.False(Game.gameFreezed);
 		Assert.False(Shows("UseWeaponHint"));
 		Assert.Equal(1, Pref("ExtraUsed"));
+		Host.Wait(1.5f);
+		Assert.True(string.CompareOrdinal(Hud("time"), frozenAt) < 0, Hud("time") + " after the freeze at " + frozenAt);
 		SpriteComponent icon = GameObject.Find("MinigunIcon").GetComponent<SpriteComponent>();
 		EventManager.Invoke("BonusTaken", (int)BonusType.minigun);
 		Host.Wait(5);
@@ -484,6 +496,23 @@ public class LevelJobTests : LevelTest
 		Assert.True(WaitFor(() => GameObject.Find("EndText") != null, 5));
 		Assert.True(WaitFor(() => starts == 1 && GameObject.Find("StartGameText") != null, 5));
 		Assert.True(WaitFor(() => GameObject.Find("CombatTutorial") == null, 5));
+		NoErrors();
+	}
+
+	[Fact]
+	public void J31_TheStartButtonDuringTheCombatTutorialGivesControlBack()
+	{
+		Play(GameMode.Defend);
+		PlayerController.isImmortal = true;
+		Host.Wait(1.5f);
+		EventManager.Invoke("StartTutorial");
+		Assert.True(WaitFor(() => GameObject.Find("Step0Text") != null, 6));
+		Tutorial2 tutorial = GameObject.Find("CombatTutorial").GetComponent<Tutorial2>();
+		Assert.True(tutorial.weapon.isFreezed);
+		tutorial.StartGame();
+		Host.Frame();
+		Assert.False(tutorial.weapon.isFreezed);
+		Assert.Null(GameObject.Find("CombatTutorial"));
 		NoErrors();
 	}
 

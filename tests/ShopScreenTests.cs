@@ -1,6 +1,7 @@
 // Tests: the in-app shop, social posts and the suit carousel driven through the host (J22, J23, J24, J26 on purchases).
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +68,18 @@ public class ShopScreenTests : GameTest
 		Assert.True(Logged("You may post only once a day"));
 		Assert.Equal(600, Pref("playerMoney"));
 		NoErrors();
+	}
+
+	[Fact]
+	public void FacebookPostErrorLiftsTheScreenBlock()
+	{
+		Returning(100);
+		Open("GetMore");
+		EventManager.Invoke("Facebook");
+		typeof(FacebookAndroid).GetField("sessionValid", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Answer("YES");
+		Assert.True(log.FindLastIndex(l => l.Contains("Activity UnlockScreen")) > log.FindLastIndex(l => l.Contains("Activity BlockScreen")));
+		Assert.Equal(100, Pref("playerMoney"));
 	}
 
 	[Fact]

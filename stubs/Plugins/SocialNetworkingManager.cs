@@ -12,6 +12,14 @@ public class SocialNetworkingManager
 	public static event Action facebookPost;
 	public static event Action<string> facebookPostFailed;
 
+	internal static void TwitterLogged()
+	{
+		if (twitterLogin != null)
+		{
+			twitterLogin();
+		}
+	}
+
 	internal static void TwitterPosted()
 	{
 		if (twitterPost != null)

@@ -73,6 +73,8 @@ public class TwitterAndroid
 
 public class TwitterBinding
 {
+	static bool loggedIn;
+
 	public static void init(string consumerKey, string consumerSecret)
 	{
 		PluginLog.Write("Twitter (iOS) init");
@@ -80,7 +82,14 @@ public class TwitterBinding
 
 	public static bool isLoggedIn()
 	{
-		return false;
+		return loggedIn;
+	}
+
+	public static void showLoginDialog()
+	{
+		loggedIn = true;
+		PluginLog.Write("Twitter (iOS) login LocalPlayer");
+		SocialNetworkingManager.TwitterLogged();
 	}
 
 	public static void postStatusUpdate(string status)

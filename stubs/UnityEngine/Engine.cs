@@ -442,10 +442,10 @@ namespace UnityEngine
 			invokes.Add(inv);
 		}
 
-		internal static void CancelInvokes(MonoBehaviour mb)
+		internal static void CancelInvokes(MonoBehaviour mb, string method = null)
 		{
 			foreach (Invocation inv in invokes)
-				if (inv.target == (object)mb)
+				if (inv.target == (object)mb && (method == null || inv.method == method))
 					inv.over = true;
 		}
 

@@ -30,6 +30,11 @@ namespace UnityEngine
 			Engine.CancelInvokes(this);
 		}
 
+		public void CancelInvoke(string methodName)
+		{
+			Engine.CancelInvokes(this, methodName);
+		}
+
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Engine.StartCoroutine(this, routine);

@@ -4,6 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum Space
+	{
+		World = 0,
+		Self = 1
+	}
+
 	public class Transform : Component
 	{
 		internal Vector3 localPos = Vector3.zero;
@@ -133,6 +139,14 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z)
 		{
 			Translate(new Vector3(x, y, z));
+		}
+
+		public void Translate(float x, float y, float z, Space relativeTo)
+		{
+			if (relativeTo == Space.World)
+				position = position + new Vector3(x, y, z);
+			else
+				Translate(x, y, z);
 		}
 
 		public void LookAt(Transform target)
