@@ -1,4 +1,4 @@
-// Tests: the level jobs (J10-J19, J25, J28-J31, the Holy suit) played through the host's level builders.
+// Tests: the level jobs and the Holy suit played through the host's level builders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 public class LevelJobTests : LevelTest
 {
 	[Fact]
-	public void J10_LevelStartShowsTheGoalAndAFullHudAndStartsAfterASecond()
+	public void LevelStartShowsTheGoalAndAFullHudAndStartsAfterASecond()
 	{
 		bool started = false;
 		Play(GameMode.Defend, 2);
@@ -26,7 +26,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J11_TimerCountsDownInEachTimedModeWarnsAndEndsTheLevel()
+	public void TimerCountsDownInEachTimedModeWarnsAndEndsTheLevel()
 	{
 		Play(GameMode.Robbery);
 		Host.Frame();
@@ -48,7 +48,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J12_WavesAreGatedByPlayerLevelAndCardsAndCappedPerType()
+	public void WavesAreGatedByPlayerLevelAndCardsAndCappedPerType()
 	{
 		Play(GameMode.Robbery, 1, 0, 1, 2, 3);
 		PlayerController.isImmortal = true;
@@ -75,7 +75,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J12_SurvivalWavesAdvanceWithBannerAndHudAndTheLastEndsTheLevel()
+	public void SurvivalWavesAdvanceWithBannerAndHudAndTheLastEndsTheLevel()
 	{
 		Play(GameMode.Survival);
 		EnemyEmmiter.instance.pauseInterval = 2;
@@ -94,7 +94,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J12_EndlessWavesCountOnWithAClockCountingUp()
+	public void EndlessWavesCountOnWithAClockCountingUp()
 	{
 		Play(GameMode.Endless, 1, 0);
 		EnemyEmmiter.instance.pauseInterval = 2;
@@ -111,7 +111,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J13_EnemiesAttackThePlayerUntilHeDiesAndTheDeathFailsTheMission()
+	public void EnemiesAttackThePlayerUntilHeDiesAndTheDeathFailsTheMission()
 	{
 		Play(GameMode.Robbery, 1, 0);
 		Assert.True(WaitFor(() => Alive().Any(e => e.animation.IsPlaying("attack")), 20));
@@ -138,7 +138,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J14_DefendEnemiesStealTheBagsAndCarryThemOutUntilTheBaseIsEmpty()
+	public void DefendEnemiesStealTheBagsAndCarryThemOutUntilTheBaseIsEmpty()
 	{
 		Play(GameMode.Defend, 1, 0);
 		PlayerController.isImmortal = true;
@@ -159,7 +159,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J15_TheBankMakesABagEveryTwoSecondsWhileItsSpotIsClear()
+	public void TheBankMakesABagEveryTwoSecondsWhileItsSpotIsClear()
 	{
 		Play(GameMode.Defend);
 		Func<List<MoneyBag>> atBank = () => All<MoneyBag>().Where(b => (b.transform.position - Bank.instance.transform.position).magnitude < 1).ToList();
@@ -175,7 +175,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J16_TheSniperShootsAPooledBulletAndThenChangesPlace()
+	public void TheSniperShootsAPooledBulletAndThenChangesPlace()
 	{
 		SetPref("playerLevel", 2);
 		SetPref("ExtraUsed", 1);
@@ -191,7 +191,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J17_AHitEnemyFlashesAndSlowsAndAtZeroScoresDropsLootAndGoesBackToThePool()
+	public void AHitEnemyFlashesAndSlowsAndAtZeroScoresDropsLootAndGoesBackToThePool()
 	{
 		Play(GameMode.Defend, 1, 0);
 		Enemy e = WaitEnemy(1);
@@ -225,7 +225,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J18_AttackAnEnemyPowersOffTheC4AndTheDestroyedTruckEndsTheLevel()
+	public void AttackAnEnemyPowersOffTheC4AndTheDestroyedTruckEndsTheLevel()
 	{
 		Play(GameMode.Attack, 1, 0);
 		PlayerController.isImmortal = true;
@@ -248,7 +248,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J19_PauseMenuResumesReplaysAndQuits()
+	public void PauseMenuResumesReplaysAndQuits()
 	{
 		Play(GameMode.Robbery);
 		Host.Wait(2.5f);
@@ -276,7 +276,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J25_TwentyFiveKillsWithoutDamageAndTheHundredthDogUnlockAchievements()
+	public void TwentyFiveKillsWithoutDamageAndTheHundredthDogUnlockAchievements()
 	{
 		Play(GameMode.Robbery, 1, 0);
 		GameObject prefab = EnemyEmmiter.instance.ewaves[0].enemyPrefab;
@@ -300,7 +300,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J28_TutorialTruckMessagesStickHintsThenBagSteps()
+	public void TutorialTruckMessagesStickHintsThenBagSteps()
 	{
 		int starts = 0;
 		Open("MainMenu");
@@ -348,7 +348,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J29_RadarShowsAnEdgeIconForAnEnemyUntilItDies()
+	public void RadarShowsAnEdgeIconForAnEnemyUntilItDies()
 	{
 		Play(GameMode.Robbery, 1, 0);
 		Enemy e = WaitEnemy(1);
@@ -369,7 +369,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J30_CameraFollowsAndShakesAndThePoolsAndSceneryRun()
+	public void CameraFollowsAndShakesAndThePoolsAndSceneryRun()
 	{
 		Play(GameMode.Robbery);
 		Host.Wait(0.1f);
@@ -406,7 +406,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J30_NightDoorsAndHintsFollowTheMode()
+	public void NightDoorsAndHintsFollowTheMode()
 	{
 		Play(GameMode.Robbery, 3);
 		Host.Wait(0.5f);
@@ -429,7 +429,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J30_WeaponHintFreezesOnceAndAPowerUpIconFades()
+	public void WeaponHintFreezesOnceAndAPowerUpIconFades()
 	{
 		SetPref("playerLevel", 2);
 		Play(GameMode.Robbery);
@@ -454,7 +454,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J31_CombatTutorialStepsEndWithTheGameStarted()
+	public void CombatTutorialStepsEndWithTheGameStarted()
 	{
 		Play(GameMode.Defend);
 		PlayerController.isImmortal = true;
@@ -500,7 +500,7 @@ public class LevelJobTests : LevelTest
 	}
 
 	[Fact]
-	public void J31_TheStartButtonDuringTheCombatTutorialGivesControlBack()
+	public void TheStartButtonDuringTheCombatTutorialGivesControlBack()
 	{
 		Play(GameMode.Defend);
 		PlayerController.isImmortal = true;

@@ -1,4 +1,4 @@
-// Tests: the level map and its mode cards driven through the host (J8, J9, J25 on the map).
+// Tests: the level map and its mode cards driven through the host.
 using System;
 using System.Linq;
 using UnityEngine;

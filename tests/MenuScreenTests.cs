@@ -1,4 +1,4 @@
-// Tests: boot, splash and the main menu driven through the host (J1-J7, J26, J27).
+// Tests: boot, splash and the main menu driven through the host.
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;

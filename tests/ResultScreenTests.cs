@@ -1,4 +1,4 @@
-// Tests: the statistics and game-over screens driven through the host (J20, J21, J25 on statistics).
+// Tests: the statistics and game-over screens driven through the host.
 using System;
 using System.Linq;
 using UnityEngine;

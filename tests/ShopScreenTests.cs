@@ -1,4 +1,4 @@
-// Tests: the in-app shop, social posts and the suit carousel driven through the host (J22, J23, J24, J26 on purchases).
+// Tests: the in-app shop, social posts and the suit carousel driven through the host.
 using System;
 using System.Linq;
 using System.Reflection;
