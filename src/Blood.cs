@@ -13,7 +13,7 @@ public class Blood : MonoBehaviour
         thisTransform = transform;
         // Starts invisible and grows toward (2, 2, 1). It is destroyed after removeAfter seconds.
         thisTransform.localScale = Vector3.zero;
-        Invoke("Remove", (float)removeAfter);
+        Invoke("Remove", removeAfter);
     }
 
     private void Update()

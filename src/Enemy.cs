@@ -268,26 +268,26 @@ public class Enemy : GetDamage
 
 		if (checker) {
 			if (!rachecker) {
-				if (lachecker || lachecker2) return Quaternion.Euler(0,45,0)*cdir;
+				if (lachecker || lachecker2) return toRight*cdir;
 			}
 			if (!rachecker2) {
-				if (lachecker || lachecker2) return Quaternion.Euler(0,45,0)*cdir;
+				if (lachecker || lachecker2) return toRight*cdir;
 			}
 			if (!lachecker) {
-				if (rachecker || rachecker2) return Quaternion.Euler(0,-45,0)*cdir;
+				if (rachecker || rachecker2) return toLeft*cdir;
 			}
 			if (!lachecker2) {
-				if (rachecker || rachecker2) return Quaternion.Euler(0,-45,0)*cdir;
+				if (rachecker || rachecker2) return toLeft*cdir;
 			}
 			// With both sides blocked, the direction falls back to a vector along the hit normal's
 			// z; the 0.001 keeps it from being zero for LookRotation.
 			return new Vector3(0,0,hit.normal.z+.001f);
 		}
 
-		if (lachecker) return Quaternion.Euler(0,45,0)*cdir;
-		if (lachecker2) return Quaternion.Euler(0,45,0)*cdir;
-		if (rachecker) return Quaternion.Euler(0,-45,0)*cdir;
-		if (rachecker2) return Quaternion.Euler(0,-45,0)*cdir;
+		if (lachecker) return toRight*cdir;
+		if (lachecker2) return toRight*cdir;
+		if (rachecker) return toLeft*cdir;
+		if (rachecker2) return toLeft*cdir;
 		return direction;
 	}
 	private void OnParticleCollision(GameObject other)

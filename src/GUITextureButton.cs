@@ -8,7 +8,7 @@ public class GUITextureButton : MonoBehaviour {
 	}
 	
 	private static void AdjustResolution(GUITexture obj){
-		float percent = (float)Screen.width/480f;//base resolution
+		float percent = Screen.width/480f;//base resolution
 		obj.pixelInset = new Rect(obj.pixelInset.x * percent, obj.pixelInset.y * percent, 
 		obj.pixelInset.width * percent, obj.pixelInset.height * percent);		
 	}

@@ -18,7 +18,7 @@ public sealed class GameManager : MonoBehaviour {
 
 	public static void MainMenu()
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 		Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel("MainMenu");
@@ -26,7 +26,7 @@ public sealed class GameManager : MonoBehaviour {
 	
 	public static void AboutScreen()
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel("About");
@@ -34,7 +34,7 @@ public sealed class GameManager : MonoBehaviour {
 	
 	public static void SelectLevel()
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel("Selectlevel");
@@ -43,7 +43,7 @@ public sealed class GameManager : MonoBehaviour {
 	public static void Shop()
 	{
 		
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel("Shop");
@@ -52,7 +52,7 @@ public sealed class GameManager : MonoBehaviour {
 	public static void InAPScreen()
 	{
 	
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel ("GetMore");
@@ -61,7 +61,7 @@ public sealed class GameManager : MonoBehaviour {
 	public static void Levelling()
 	{
 	
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel ("Levelling");
@@ -69,7 +69,7 @@ public sealed class GameManager : MonoBehaviour {
 	
 	public static void Customize()
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		lastscene = Application.loadedLevelName;
 		Application.LoadLevel ("Customize");
@@ -83,7 +83,7 @@ public sealed class GameManager : MonoBehaviour {
 	
 	public static void PreviouseLevel()
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		Application.LoadLevel(lastscene);
 	}
@@ -97,7 +97,7 @@ public sealed class GameManager : MonoBehaviour {
 	
 	public static void StartNewGame(string sceneName)
 	{
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 		Darkness.instance.enabled = true;
 		lastscores = scores;
 		scores = 0;
@@ -108,7 +108,7 @@ public sealed class GameManager : MonoBehaviour {
 	public static void GameOver()
 	{
 	
-		if((bool)Darkness.instance)
+		if(Darkness.instance)
 			Darkness.instance.enabled = true;
 		Application.LoadLevel("GameOver");
 	}

@@ -126,7 +126,7 @@ public class GetMoreScreen : MonoBehaviour {
 	
 	void OnPurchase(){		
 		Debug.Log("purchased " + buying_id);
-		string id_text = ((GameObject)buttons[buying_id]).name;
+		string id_text = buttons[buying_id].name;
 		
 		if(EncryptedPlayerPrefs.GetInt("uniquePayingUser", 0) == 0){
 			LogFlurryEvent("uniquePayingUser");
@@ -141,49 +141,49 @@ public class GetMoreScreen : MonoBehaviour {
 		int playerCardsForFlurry = EncryptedPlayerPrefs.GetInt("playerHasCards");
 		if (id_text.Contains("1000XP")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + playerCashForFlurry.ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.XPTier1", parName, parVal);
 
 			AddXP(1000);
 		}
 		if (id_text.Contains("5000XP")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + playerCashForFlurry.ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.XPTier3", parName, parVal);
 
 			AddXP(5000);
 		}
 		if (id_text.Contains("3000")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry+3000).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + (playerCashForFlurry+3000).ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.CoinsTier1", parName, parVal);
 
 			AddMoney(3000);
 		}
 		if (id_text.Contains("10000")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry+10000).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + (playerCashForFlurry+10000).ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.CoinsTier2", parName, parVal);
 
 			AddMoney(10000);
 		}
 		if (id_text.Contains("20000")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry+20000).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + (playerCashForFlurry+20000).ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.CoinsTier3", parName, parVal);
 
 			AddMoney(20000);
 		}
 		if (id_text.Contains("50000") && !id_text.Contains("15")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry+50000).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + (playerCashForFlurry+50000).ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.CoinsTier4", parName, parVal);
 
 			AddMoney(50000);
 		}
 		if (id_text.Contains("150000")){
 			parName = "playerLevel, playerCash, numAces";
-			parVal = ((int)playerLevelForFlurry).ToString() + ", " + ((int)playerCashForFlurry+150000).ToString() + ", " + ((int)playerCardsForFlurry).ToString();
+			parVal = playerLevelForFlurry.ToString() + ", " + (playerCashForFlurry+150000).ToString() + ", " + playerCardsForFlurry.ToString();
 			LogFlurryEventWithParam("statsBoughtIAP.CoinsTier5", parName, parVal);
 
 			AddMoney(150000);

@@ -8,7 +8,7 @@ public class GuiRatioFixer : MonoBehaviour {
 	float percenty;
 	
 	void Awake(){
-		percenty = (float)Screen.height/((float)320);
+		percenty = Screen.height/320f;
 		percenty = Mathf.Clamp(percenty, 0f, 2f);
 		
 		GUITexture[] guiTextures = FindObjectsOfType(typeof(GUITexture)) as GUITexture[];

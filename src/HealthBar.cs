@@ -55,7 +55,6 @@ public class HealthBar : MonoBehaviour
     public void UpdateHealthShow(float percent)
     {
         health_cur = percent;
-        Color _col = Color.Lerp(Color.red, Color.green, percent);
-        mat.SetColor("_Color", _col);
+        mat.SetColor("_Color", Color.Lerp(Color.red, Color.green, percent));
     }
 }

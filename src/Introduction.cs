@@ -36,8 +36,8 @@ public class Introduction : MonoBehaviour {
 		                   
 		// Scale factors against a 480x320 base; e.g. a 960x640 screen gives percent 2 and
 		// fontPercent 2, which picks bigFont.
-		percent = Screen.width/(float)480;
-		float fontPercent = Screen.height/(float)320;
+		percent = Screen.width/480f;
+		float fontPercent = Screen.height/320f;
 		
 		// Exact float comparison: only a screen exactly 320 pixels high gets normalFont, anything
 		// up to 1.5 times that gets font28.

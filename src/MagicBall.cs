@@ -76,9 +76,9 @@ public class MagicBall : MonoBehaviour
 	void GenerateIcons()
 	{
 		// Icon size is authored for a 640 pixel high screen; at 320 pixels it is halved.
-		this.gunIconSize *= Screen.height/(float)640; 
+		this.gunIconSize *= Screen.height/640f; 
 
-		if(Screen.height/(float)640 == 0.5f)
+		if(Screen.height/640f == 0.5f)
 		{
 			this.tapRect = new Rect(this.tapRect.x * 0.5f, this.tapRect.y * 0.5f, this.tapRect.width * 0.5f, this.tapRect.height * 0.5f);
 		}

@@ -17,8 +17,7 @@ public class PreAllocater : MonoBehaviour {
         {
             if (go != null)
             {
-                GameObject temp = ObjectPoolManager.CreatePooled(go, go.transform.position, go.transform.rotation);
-                iobjects.Add(temp);
+                iobjects.Add(ObjectPoolManager.CreatePooled(go, go.transform.position, go.transform.rotation));
             }
         }
         Invoke("Remove", 1.0f);        

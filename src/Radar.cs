@@ -49,8 +49,7 @@ class Radar : MonoBehaviour
 		if (obj.type == 0)
 			return;
 		radarObjets.Add(obj);
-		int tmp = obj.type;
-		obj.sprite = CreateRadarIcon(typesUV[tmp - 1]);
+		obj.sprite = CreateRadarIcon(typesUV[obj.type - 1]);
 	}
 
 	public void RemoveObject(RadarObject obj)

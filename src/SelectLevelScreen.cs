@@ -137,7 +137,7 @@ public class SelectLevelScreen : BaseGUI
 	{
 		// The width is split into five equal columns, one per mode card; the endless card goes in
 		// the fifth.
-		float d = Screen.width / 5;
+		float d = Screen.width / cardsCount;
 		
 		float height = Screen.height * 0.35f;
 		float width = clubs.width * (height / clubs.height);

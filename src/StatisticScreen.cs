@@ -777,8 +777,8 @@ class StatisticScreen : BaseGUI
 		else
 		{
 			float scale2 = Screen.width / (float)gameover.texture.width;
-			float deltaY = (scale2 * (float)gameover.texture.height - Screen.height) / 2;
-			rect = new Rect(0, -deltaY, Screen.width, scale2 * (float)gameover.texture.height);
+			float deltaY = (scale2 * gameover.texture.height - Screen.height) / 2;
+			rect = new Rect(0, -deltaY, Screen.width, scale2 * gameover.texture.height);
 		}
 		gameover.pixelInset = rect;
 
@@ -819,7 +819,7 @@ class StatisticScreen : BaseGUI
 	/// </summary>
 	private void CalcFonts()
 	{
-		float ratio = (float)Screen.height / 320.0f;
+		float ratio = Screen.height / 320.0f;
 		
 		if (ratio == 1)
 		{

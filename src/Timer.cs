@@ -54,7 +54,7 @@ public class Timer : MonoBehaviour
 			// still comes from the split done with 0.
 			modeDuration = -1;
 		}
-		HUDController.instance.SetTime((int)min,(int)sec);
+		HUDController.instance.SetTime(min,(int)sec);
 	}
 	
 	void OnFreeze(object boolean)

@@ -371,8 +371,7 @@ public class Tutorial3 : MonoBehaviour
 			GUI.skin.font = bigFont;
 		}
 		Vector3 _pos = cam.WorldToScreenPoint(truck.position);
-		Vector3 tmpp = new Vector3(_pos.x/ Screen.width,_pos.y/Screen.height);
-		textfield.transform.position = tmpp;
+		textfield.transform.position = new Vector3(_pos.x/ Screen.width,_pos.y/Screen.height);
 
         // Scaled for drawing and divided back at the end of OnGUI, so the stored size does not
         // grow with each call.
