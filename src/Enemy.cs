@@ -391,12 +391,12 @@ public class Enemy : GetDamage
 		MakeLoot();
 		if(isCaringTheBag)
 		{
-            var bag = moneyBag.bag.position;
-            bag = new Vector3(bag.x, 0, bag.z);
+            var dropPos = moneyBag.bag.position;
+            dropPos = new Vector3(dropPos.x, 0, dropPos.z);
             // If the drop point overlaps layer 22, the bag is dropped at the enemy's own position.
-            if(Physics.CheckSphere(bag, 0.4f, 1<<22))
-                bag = thisTransform.position;
-			moneyBag.Drop(bag, new Quaternion(0 , thisTransform.rotation.y, 0, 0));
+            if(Physics.CheckSphere(dropPos, 0.4f, 1<<22))
+                dropPos = thisTransform.position;
+			moneyBag.Drop(dropPos, new Quaternion(0 , thisTransform.rotation.y, 0, 0));
 			moneyBag = null;
 		}
 

@@ -140,9 +140,9 @@ public class EnemyOne : Enemy
             if (!cansteel)
             {
 
-                Vector3 bbb = Base.instance.center - raycastPoint.position;
-                bbb.Normalize();
-                if (Physics.Raycast(raycastPoint.position, bbb, out hit, 0.75f + lookForward, 1 << 22) && target != player)
+                Vector3 baseDir = Base.instance.center - raycastPoint.position;
+                baseDir.Normalize();
+                if (Physics.Raycast(raycastPoint.position, baseDir, out hit, 0.75f + lookForward, 1 << 22) && target != player)
                 {
                     MoneyBag mbag = Base.instance.GetNearestBag(thisTransform.position);
                     GotMoney(mbag);
@@ -205,8 +205,8 @@ public class EnemyOne : Enemy
 
 		target = ObjectPoolManager.CreatePooled(Game.instance.justObjectPrefab, Vector3.zero, Quaternion.identity).transform;
 		target.name = "_";
-		Vector3 temp = Base.instance.transform.position - thisTransform.position;
-		target.position = temp.normalized * -100;
+		Vector3 toBase = Base.instance.transform.position - thisTransform.position;
+		target.position = toBase.normalized * -100;
 		isGoToStartPos = true;		
 		soundManager.PlayFX(soundManager.alarm);
 		obstackled = false;

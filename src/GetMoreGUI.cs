@@ -28,11 +28,11 @@ public class GetMoreGUI : BaseGUI {
 			float scaleFactor = inappButtonW / inappButtons[i].guiTexture.texture.width;
 			float inappButtonH = inappButtons[i].guiTexture.texture.height * scaleFactor;
 			
-			float cellVerticalMargin = cellSize * inappButtonHorizontalMargin;
-			float cellHorizontalMargin = (cellSize - inappButtonH)/2;
+			float cellHorizontalMargin = cellSize * inappButtonHorizontalMargin;
+			float cellVerticalMargin = (cellSize - inappButtonH)/2;
 			
-			float _x = Screen.height*inappButtonsPadding + (i%columnCount)*cellSize + cellVerticalMargin;
-			float _y = Screen.height*inappButtonsPadding + (rowCount-1-(i/columnCount))*cellSize + cellHorizontalMargin;
+			float _x = Screen.height*inappButtonsPadding + (i%columnCount)*cellSize + cellHorizontalMargin;
+			float _y = Screen.height*inappButtonsPadding + (rowCount-1-(i/columnCount))*cellSize + cellVerticalMargin;
 			inappButtons[i].guiTexture.pixelInset = new Rect(_x, _y, inappButtonW, inappButtonH);
 			
 			if(i + buttonsWithoutText < inappButtons.Length){

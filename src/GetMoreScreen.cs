@@ -54,9 +54,9 @@ public class GetMoreScreen : MonoBehaviour {
 		
 		InappButton[] ib = FindObjectsOfType(typeof(InappButton)) as InappButton[];
 		foreach(InappButton i in ib){
-			string newText =  isTest ? i.testItemId : i.itemId;
-				itemList  += newText + "|";
-				buttons.Add((newText), (i.gameObject));
+			string itemId =  isTest ? i.testItemId : i.itemId;
+				itemList  += itemId + "|";
+				buttons.Add((itemId), (i.gameObject));
 		}
 		itemList = itemList.Remove(itemList.Length-1);
 		
@@ -96,11 +96,11 @@ public class GetMoreScreen : MonoBehaviour {
 		Debug.Log("purchaseFailedEvent: " + productId );
 	}
 	
-	private void SetActiveButtons(bool _lock){
+	private void SetActiveButtons(bool active){
 		foreach(KeyValuePair<string,GameObject> pair in buttons){
-			pair.Value.active = _lock;
+			pair.Value.active = active;
 			
-			pair.Value.GetComponentInChildren<GUIText>().enabled = _lock;
+			pair.Value.GetComponentInChildren<GUIText>().enabled = active;
 		}	
 	}
 	

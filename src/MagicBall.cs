@@ -98,7 +98,7 @@ public class MagicBall : MonoBehaviour
 		{
 			int index = (int)Mathf.Repeat(i, this.suitsController.suits.Length);
 			GameObject obj = new GameObject("icon" + this.suitsController.suits[index].id);
-			SuitIcon sb = obj.AddComponent<SuitIcon>();
+			SuitIcon suitIcon = obj.AddComponent<SuitIcon>();
 			
 			float tempScrollValue = this.scrollValue - id * scalestep;
 			Vector3 dynamicScale = new Vector3(tempScrollValue, tempScrollValue, 0);
@@ -106,12 +106,12 @@ public class MagicBall : MonoBehaviour
 			// Starts invisible; Update sets real scale and position.
 			obj.transform.localScale = Vector3.zero;
 			obj.layer = 14;
-			sb.suit = this.suitsController.suits[index];
+			suitIcon.suit = this.suitsController.suits[index];
 			GUITexture icon = obj.AddComponent<GUITexture>();
-			icon.texture = sb.suit.icon;
+			icon.texture = suitIcon.suit.icon;
 			
 			icon.pixelInset = new Rect(-this.gunIconSize.x/2, -this.gunIconSize.y/2, this.gunIconSize.x, this.gunIconSize.y);
-			this.suits.Add(sb);
+			this.suits.Add(suitIcon);
 			id++;
 		}
 	}

@@ -296,7 +296,7 @@ public class MainMenu : MonoBehaviour {
 
 
 		// Main buttons are ignored during multi-touch and while the menu is sliding.
-		bool tToch = Input.touchCount > 1 || inaction;
+		bool ignoreTaps = Input.touchCount > 1 || inaction;
 		
 		if (enablecheats)
 		{
@@ -346,7 +346,7 @@ public class MainMenu : MonoBehaviour {
 		
 		//START
 		
-		if (Button(ngame.rect, isNewGame ? newgame : resume) && darkness.isFaded == true && !tToch) 
+		if (Button(ngame.rect, isNewGame ? newgame : resume) && darkness.isFaded == true && !ignoreTaps) 
 		{ 
 			CrystalUnityBasic.Instance.DeactivatePullTabUi();
 			CrystalUnityBasic.Instance.DeactivateUi();
@@ -365,7 +365,7 @@ public class MainMenu : MonoBehaviour {
 
 		
 		//OPTIONS
-		if (Button(opt.rect, options) && darkness.isFaded == true && !tToch) 
+		if (Button(opt.rect, options) && darkness.isFaded == true && !ignoreTaps) 
 		{
 			// The slide target is 0.55 of the screen height above the top. Options are drawn at
 			// 0.6h + pos.y, so after the slide they sit at 0.05h inside the group.
@@ -375,7 +375,7 @@ public class MainMenu : MonoBehaviour {
 			StartCoroutine(TapZoomIN(opt, 60, SlideMenu));
 		}
 		
-		if (Button(reset.rect, resetgame) && darkness.isFaded == true && !tToch) 
+		if (Button(reset.rect, resetgame) && darkness.isFaded == true && !ignoreTaps) 
 		{
 	
 			StartCoroutine(TapZoomIN(reset, 60, null));
@@ -657,7 +657,7 @@ public class MainMenu : MonoBehaviour {
 	/// Same animation as above, applied to a GUITexture's pixelInset. The Rect is a struct, so it
 	/// is copied, changed and written back.
 	/// </summary>
-	public static IEnumerator TapZoomIN(GUITexture curentRect, float length = 60, CallBack callBack = null) 
+	public static IEnumerator TapZoomIN(GUITexture texture, float length = 60, CallBack callBack = null) 
 	{
 		if (hudTouched)
 			yield break;
@@ -666,24 +666,24 @@ public class MainMenu : MonoBehaviour {
 		
 		hudTouched = true;
 
-		Rect startRect = curentRect.pixelInset;
+		Rect startRect = texture.pixelInset;
 		
 		float val = 0f;
 
 		while (val <= 1) 
 		{ 
-			Rect r = curentRect.pixelInset;
+			Rect r = texture.pixelInset;
 			r.width = startRect.width + Mathf.Lerp (length, 0, val);
 			r.height = startRect.height + Mathf.Lerp (length, 0, val);
 			r.x = startRect.x - (r.width - startRect.width) * 0.5f;
 			r.y = startRect.y - (r.height - startRect.height) * 0.5f;
-			curentRect.pixelInset = r;
+			texture.pixelInset = r;
 
 			val += Time.deltaTime * 4f;
 			yield return null;
 		}
 		
-		curentRect.pixelInset = startRect;
+		texture.pixelInset = startRect;
 		hudTouched = false;
 		
 		if (callBack != null) 

@@ -12,7 +12,7 @@ class Radar : MonoBehaviour
 	private Vector3 screenSize; 
 	private Vector3 halfScreenSize;
 	private Vector2 screenSizeSubHalf;
-	private Vector3 vec3;
+	private Vector3 screenToWorldOffset;
 	private float iconHalfSize;
 	private Camera mainCam;
 	private float defsize;
@@ -40,7 +40,7 @@ class Radar : MonoBehaviour
 		iconHalfSize = iconSize.x * 0.5f * iconScale;
 		mainCam = Camera.main;
 		screenSizeSubHalf = new Vector2(screenSize.x - iconHalfSize, screenSize.y - iconHalfSize);
-		vec3 = orthoCamera.transform.position - halfScreenSize;
+		screenToWorldOffset = orthoCamera.transform.position - halfScreenSize;
 	}
 	
 	public void AddObject(RadarObject obj)
@@ -86,15 +86,15 @@ class Radar : MonoBehaviour
 			RadarObject obj = radarObjets[i];
 			//position
 			Vector3 coord = mainCam.WorldToScreenPoint(obj.mainObject.position);
-			Vector3 second = coord;
+			Vector3 unclamped = coord;
 			// The icon is clamped inside the screen edges; the farther the target is beyond the
 			// edge, the more the icon shrinks, 0.001 per pixel of distance.
 			coord.x = Mathf.Clamp(coord.x, iconHalfSize, screenSizeSubHalf.x);
 			coord.y = Mathf.Clamp(coord.y, iconHalfSize, screenSizeSubHalf.y);
-			float size = Mathf.Clamp01(defsize - Vector3.Distance(coord, second) * 0.001f);
+			float size = Mathf.Clamp01(defsize - Vector3.Distance(coord, unclamped) * 0.001f);
 			coord.z = 20;
 			obj.sprite.transform.localScale = new Vector2(size, size);
-			obj.sprite.transform.position = vec3 + coord;
+			obj.sprite.transform.position = screenToWorldOffset + coord;
 			obj.sprite.sprite.Transform();
 		}
 	}

@@ -114,16 +114,16 @@ public class RewardsController : MonoBehaviour
 	/// </summary>
 	static void OnEnemyKilled(object type)
 	{
-		int att = (int)type;
+		int typeIndex = (int)type;
 		int cnt = killedEnemies.Count;
-		if (killedEnemies.Count < att + 1)
+		if (killedEnemies.Count < typeIndex + 1)
 		{
-			for (int i = 0; i < 1 + att - cnt; i++)
+			for (int i = 0; i < 1 + typeIndex - cnt; i++)
 			{
 				killedEnemies.Add(0);
 			}
 		}
-		killedEnemies[att]++;
+		killedEnemies[typeIndex]++;
 		totalKilledEnemies++;
 		
 		// The no-damage achievement can fire only on the kill that makes exactly 25 in this game.
@@ -181,14 +181,14 @@ public class RewardsController : MonoBehaviour
 		#endregion
 		
 		cnt = killedEnemiesInGame.Count;
-		if (killedEnemiesInGame.Count < att + 1)
+		if (killedEnemiesInGame.Count < typeIndex + 1)
 		{
-			for (int i = 0; i < 1 + att - cnt; i++)
+			for (int i = 0; i < 1 + typeIndex - cnt; i++)
 			{
 				killedEnemiesInGame.Add(0);
 			}
 		}
-		killedEnemiesInGame[att]++;
+		killedEnemiesInGame[typeIndex]++;
 	}
 
 	/// <summary>

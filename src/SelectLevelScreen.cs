@@ -137,7 +137,7 @@ public class SelectLevelScreen : BaseGUI
 	{
 		// The width is split into five equal columns, one per mode card; the endless card goes in
 		// the fifth.
-		float d = Screen.width / cardsCount;
+		float columnWidth = Screen.width / cardsCount;
 		
 		float height = Screen.height * 0.35f;
 		float width = clubs.width * (height / clubs.height);
@@ -147,36 +147,36 @@ public class SelectLevelScreen : BaseGUI
 		
 		// Each card is centred in its column. On a 960x640 screen the columns are 192 wide and the
 		// cards are 224 tall.
-		Rect rect = new Rect((d - width)/ 2, Screen.height * 0.25f, width, height);
-		Rect textrect = new Rect((d - textWidth) / 2, Screen.height * 0.62f, textWidth, textHeight);
+		Rect rect = new Rect((columnWidth - width)/ 2, Screen.height * 0.25f, width, height);
+		Rect textrect = new Rect((columnWidth - textWidth) / 2, Screen.height * 0.62f, textWidth, textHeight);
 		
 		clubsRect = new MyRect();
 		clubsRect.rect = rect;
 		clubsTextRect = new Rect(textrect);
         
-		rect.x += d;
-		textrect.x += d;
+		rect.x += columnWidth;
+		textrect.x += columnWidth;
 		
 		diamondsRect = new MyRect();
 		diamondsRect.rect = rect;
 		diamondsTextRect = new Rect(textrect);
 		
-		rect.x += d;
-		textrect.x += d;
+		rect.x += columnWidth;
+		textrect.x += columnWidth;
 		
 		spadesRect = new MyRect();
 		spadesRect.rect = rect;
 		spadesTextRect = new Rect(textrect);
 		
-		rect.x += d;
-		textrect.x += d;
+		rect.x += columnWidth;
+		textrect.x += columnWidth;
 		
 		heartsRect = new MyRect();
 		heartsRect.rect = rect;
 		heartsTextRect = new Rect(textrect);
 		
-		rect.x += d;
-		textrect.x += d;
+		rect.x += columnWidth;
+		textrect.x += columnWidth;
 		
 		endlessRect = new MyRect();
 		endlessRect.rect = rect;
@@ -185,9 +185,9 @@ public class SelectLevelScreen : BaseGUI
 		float mapbutHeight = Screen.height * 0.21f;
 		float mapbutWidth = mapbutIcon.width * (mapbutHeight / mapbutIcon.height);
 		
-		Rect rect3 = new Rect((Screen.width - mapbutWidth) / 2 , Screen.height * 0.75f, mapbutWidth, mapbutHeight);
+		Rect mapRect = new Rect((Screen.width - mapbutWidth) / 2 , Screen.height * 0.75f, mapbutWidth, mapbutHeight);
 		mapbutRect = new MyRect();
-		mapbutRect.rect = rect3;
+		mapbutRect.rect = mapRect;
 	}
 
 	void AdjustResolution(GUITexture obj)
@@ -216,24 +216,24 @@ public class SelectLevelScreen : BaseGUI
         }
 		// Each mode key stores 1 once that mode is done on a level, so the sum equals the level
 		// count only when every level is complete.
-		int num = 0;
+		int completedLevels = 0;
 		foreach(LevelIconButton level in levels)
 		{
-			num += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Attack);
+			completedLevels += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Attack);
 		}
-		if(num == levels.Length)
+		if(completedLevels == levels.Length)
 		{
             if (Application.platform == RuntimePlatform.Android)
 			    AchievementController.UnlockAchievement(AchievementController.bomberMan);
             else
                 CrystalUnityBasic.Instance.PostAchievement("2422097569",true,"Completed all Attack missions",false,"24220975691");
 		}
-		num = 0;
+		completedLevels = 0;
 		foreach(LevelIconButton level in levels)
 		{
-			num += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Robbery);
+			completedLevels += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Robbery);
 		}
-		if(num == levels.Length)
+		if(completedLevels == levels.Length)
 		{
             if (Application.platform == RuntimePlatform.Android)
 			    AchievementController.UnlockAchievement(AchievementController.rich);
@@ -241,12 +241,12 @@ public class SelectLevelScreen : BaseGUI
                 CrystalUnityBasic.Instance.PostAchievement("2422207296",true,"Completed all Robbery missions",false,"24222072961");
 		}
 		
-		num = 0;
+		completedLevels = 0;
 		foreach(LevelIconButton level in levels)
 		{
-			num += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Survival);
+			completedLevels += EncryptedPlayerPrefs.GetInt(level.levelName + GameMode.Survival);
 		}
-		if(num == levels.Length)
+		if(completedLevels == levels.Length)
 		{
             if (Application.platform == RuntimePlatform.Android)
 			    AchievementController.UnlockAchievement(AchievementController.killingMachine);
@@ -337,11 +337,11 @@ public class SelectLevelScreen : BaseGUI
 	
 	private void DrawLevelIcons()
 	{
-		int num = levels.Length;
+		int levelCount = levels.Length;
 		float x;
 		float y;
 		
-		for ( int i = 0; i < num; ++i )
+		for ( int i = 0; i < levelCount; ++i )
 		{
 			LevelIconButton level = levels[i];
 			
@@ -409,9 +409,9 @@ public class SelectLevelScreen : BaseGUI
 		x = shopCoords.x;
 		y = shopCoords.y;
 		
-		Rect rect2 = new Rect(x, y, shopIcon.width * scaleCoeff, shopIcon.height * scaleCoeff);
+		Rect shopRect = new Rect(x, y, shopIcon.width * scaleCoeff, shopIcon.height * scaleCoeff);
 	
-		if (MainMenu.Button(rect2, shopIcon, true) && darkness.isFaded ) {
+		if (MainMenu.Button(shopRect, shopIcon, true) && darkness.isFaded ) {
 			Darkness.instance.FadeOut( new Callback(GameManager.Shop), 0);
 		}
 	}

@@ -62,7 +62,7 @@ public class SocialController : MonoBehaviour
 
 		EventManager.AddListener("Twitter", OnTwitter);
 		EventManager.AddListener("Facebook", OnFacebook);
-		// This flag is set true here and never changed in the code shown.
+		// This flag is set true here and never changed.
 		isConnectedToInternet = true;
 	}
 
@@ -338,8 +338,8 @@ public class SocialController : MonoBehaviour
 		Debug.Log("added " + money + " money");
 		if (SoundManger.instance)
 			SoundManger.instance.PlayFX(SoundManger.instance.moneybag);
-		int x = EncryptedPlayerPrefs.GetInt("playerMoney");
-		EncryptedPlayerPrefs.SetInt("playerMoney", x + money);
+		int pmoney = EncryptedPlayerPrefs.GetInt("playerMoney");
+		EncryptedPlayerPrefs.SetInt("playerMoney", pmoney + money);
 	}
 
 	private void Mask()

@@ -112,9 +112,9 @@ public class SoundManger : MonoBehaviour {
 		StartCoroutine(FadeAudio(1.5f,musicSource.volume, 0.0f, true));			
 	}
   
-  public void PauseMusic(bool flag)
+  public void PauseMusic(bool pause)
   {
-    if (flag) musicSource.Pause();
+    if (pause) musicSource.Pause();
     else musicSource.Play();
   }
 	

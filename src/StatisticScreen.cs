@@ -200,9 +200,9 @@ class StatisticScreen : BaseGUI
 			go.guiText.font.material = Instantiate(go.guiText.font.material) as Material;
 			go.guiText.font.material.color = Color.red;
 			
-			GameObject go2 = Instantiate(lvcompleted.gameObject) as GameObject;
-			go2.guiText.text = "SCORE";
-			go2.transform.Translate(0,-0.12f,0f);
+			GameObject scoreTitle = Instantiate(lvcompleted.gameObject) as GameObject;
+			scoreTitle.guiText.text = "SCORE";
+			scoreTitle.transform.Translate(0,-0.12f,0f);
 			
 			lvcompleted.enabled = false;
 			l2.enabled = l1.enabled = false;
@@ -266,15 +266,15 @@ class StatisticScreen : BaseGUI
 		if (Game.gameMode != GameMode.Endless) return;
 		if (Screen.height == 320)
 		{
-			Rect a = new Rect(Screen.width - 365, Screen.height * 0.18f, 400 , 100);
+			Rect labelRect = new Rect(Screen.width - 365, Screen.height * 0.18f, 400 , 100);
 			string text = "#FF0000FF" + RewardsController.totalKilledEnemies + "#FFFFFFFF kills x #FF0000FF" + " " + ((int)Game.playedLevelTime) + "#FFFFFFFF time";
-			FancyLabelClass.FancyLabel(a, text, font, font, font, TextAlignment.Center);
+			FancyLabelClass.FancyLabel(labelRect, text, font, font, font, TextAlignment.Center);
 		}
 		else
 		{
-			Rect b = new Rect(Screen.width * (Screen.height == 768 ? 0.365f : 0.345f), Screen.height * 0.18f, 600 , 100);
-			string text2 = "#FF0000FF" + RewardsController.totalKilledEnemies + "#FFFFFFFF kills x #FF0000FF" + " " + ((int)Game.playedLevelTime) + "#FFFFFFFF time";
-			FancyLabelClass.FancyLabel(b, text2, bigredfont, bigredfont, bigredfont, TextAlignment.Center);
+			Rect labelRect = new Rect(Screen.width * (Screen.height == 768 ? 0.365f : 0.345f), Screen.height * 0.18f, 600 , 100);
+			string text = "#FF0000FF" + RewardsController.totalKilledEnemies + "#FFFFFFFF kills x #FF0000FF" + " " + ((int)Game.playedLevelTime) + "#FFFFFFFF time";
+			FancyLabelClass.FancyLabel(labelRect, text, bigredfont, bigredfont, bigredfont, TextAlignment.Center);
 		}    
 	}
 	
@@ -357,43 +357,43 @@ class StatisticScreen : BaseGUI
 		int score = (int)(RewardsController.totalKilledEnemies * Game.playedLevelTime);
 		
 		
-		string boardId2 = "3364528539";
-		string greeId2 = LeaderboardController.gasEndlessScore;
+		string endlessBoardId = "3364528539";
+		string endlessGreeId = LeaderboardController.gasEndlessScore;
 		if (!Game.wastutorial && Game.gameMode == GameMode.Endless)
 		{
 			switch (Level.curentLevelNumber)
 			{
 			case 1:
-				boardId2 = "3364528539";
-				greeId2 = LeaderboardController.gasEndlessScore;
+				endlessBoardId = "3364528539";
+				endlessGreeId = LeaderboardController.gasEndlessScore;
 				break;
 			case 2:
-				boardId2 = "3364492935";
-				greeId2 = LeaderboardController.slumsEndlessScore;
+				endlessBoardId = "3364492935";
+				endlessGreeId = LeaderboardController.slumsEndlessScore;
 				break;
 			case 3:
-				boardId2 = "3364609299";
-				greeId2 = LeaderboardController.portEndlessScore;
+				endlessBoardId = "3364609299";
+				endlessGreeId = LeaderboardController.portEndlessScore;
 				break;
 			case 4:
-				boardId2 = "3364610362";
-				greeId2 = LeaderboardController.mansionEndlessScore;
+				endlessBoardId = "3364610362";
+				endlessGreeId = LeaderboardController.mansionEndlessScore;
 				break;
 			case 5:
-				boardId2 = "3364575434";
-				greeId2 = LeaderboardController.bankEndlessScore;
+				endlessBoardId = "3364575434";
+				endlessGreeId = LeaderboardController.bankEndlessScore;
 				break;
 			}		
 			
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				LeaderboardController.ReportLeaderboardScore(
-				    greeId2,
+				    endlessGreeId,
 				    score);
 			}
 			else
 			{
-				CrystalUnityBasic.Instance.PostLeaderboardResult(boardId2, score, false, false);
+				CrystalUnityBasic.Instance.PostLeaderboardResult(endlessBoardId, score, false, false);
 			}
 			
 			
@@ -771,14 +771,14 @@ class StatisticScreen : BaseGUI
 		if (screenRatio < aspectRatio)
 		{
 			float scale = Screen.height / ((float)gameover.texture.height);
-			float deltaX = (scale * (float)gameover.texture.width - Screen.width) /2; 
-			rect = new Rect(-deltaX, 0, scale * (float)gameover.texture.width, Screen.height);
+			float deltaX = (scale * gameover.texture.width - Screen.width) /2; 
+			rect = new Rect(-deltaX, 0, scale * gameover.texture.width, Screen.height);
 		}
 		else
 		{
-			float scale2 = Screen.width / (float)gameover.texture.width;
-			float deltaY = (scale2 * gameover.texture.height - Screen.height) / 2;
-			rect = new Rect(0, -deltaY, Screen.width, scale2 * gameover.texture.height);
+			float scale = Screen.width / (float)gameover.texture.width;
+			float deltaY = (scale * gameover.texture.height - Screen.height) / 2;
+			rect = new Rect(0, -deltaY, Screen.width, scale * gameover.texture.height);
 		}
 		gameover.pixelInset = rect;
 

@@ -57,9 +57,9 @@ public class Timer : MonoBehaviour
 		HUDController.instance.SetTime(min,(int)sec);
 	}
 	
-	void OnFreeze(object boolean)
+	void OnFreeze(object isFreeze)
 	{
-		if((bool)boolean)
+		if((bool)isFreeze)
 		{
 			StopTimer();
 		}

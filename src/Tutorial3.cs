@@ -327,9 +327,9 @@ public class Tutorial3 : MonoBehaviour
 	
 	void ActivateEnemies(bool isactive)
 	{
-		foreach(Transform tmpTns in enemies)
+		foreach(Transform enemy in enemies)
 		{
-			tmpTns.gameObject.SetActiveRecursively(isactive);
+			enemy.gameObject.SetActiveRecursively(isactive);
 		}
 	}
 	
@@ -357,12 +357,12 @@ public class Tutorial3 : MonoBehaviour
 	
 		// The font is chosen from the screen height measured against 320 pixels, e.g. 480 gives
 		// 1.5 and the middle font.
-		float _height = Screen.height / 320f;
-		if(_height == 1)
+		float heightScale = Screen.height / 320f;
+		if(heightScale == 1)
 		{
 			GUI.skin.font = normalFont;
 		}
-		else if(_height <= 1.5f)
+		else if(heightScale <= 1.5f)
 		{
 			GUI.skin.font = middleFont;
 		}
@@ -384,11 +384,11 @@ public class Tutorial3 : MonoBehaviour
         GUI.color = Color.black;
         GUI.Label(textrect, _message);
         GUI.color = Color.red;
-		if(_height == 1)
+		if(heightScale == 1)
 		{
 			GUI.skin.font = normalFont2;
 		}
-		else if(_height <= 1.5f)
+		else if(heightScale <= 1.5f)
 		{
 			GUI.skin.font = middleFont2;
 		}

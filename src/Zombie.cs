@@ -60,8 +60,8 @@ public class Zombie : EnemyOne
 	private static void PlayRandomSound(AudioClip[] clips)
 	{
 		// Picks an index below the clip count; the int Range leaves out its max.
-		int numCnt = UnityEngine.Random.Range(0, clips.Length);
+		int clipIndex = UnityEngine.Random.Range(0, clips.Length);
 
-		Enemy.soundManager.PlayFX(clips[numCnt], 0.85f);
+		Enemy.soundManager.PlayFX(clips[clipIndex], 0.85f);
 	}
 }
